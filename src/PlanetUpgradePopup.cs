@@ -93,6 +93,8 @@ public class PlanetUpgradePopup : ScaleGrowingPopup
 	public override void Close () 
 	{
 		PlayerData.DataResources.ChangedMoneyValue -= RefreshUI;
+		managerBuyButton.OnButtonPressed -= OnManagerBuy;
+		drillBuyButton.OnButtonPressed   -= OnDrillUpgradeBuy;
 		base.Close();
 	}
 

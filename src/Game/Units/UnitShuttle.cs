@@ -1,4 +1,3 @@
-using CoreScripts.Controllers;
 using CoreScripts.PlayerData;
 using CoreScripts.PlayerData.SaveModels.GameItems;
 using Game.Enums;

@@ -105,9 +105,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
                 TavernRefreshedEvent?.Invoke();
             }
             
-            // The result is false whether or not the purchase went through, so callers must read
-            // the slot state to see the outcome.
-            return false;
+            return isEnought;
         }
 
         /// <summary>

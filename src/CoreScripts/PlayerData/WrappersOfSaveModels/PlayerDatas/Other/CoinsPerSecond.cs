@@ -1,4 +1,3 @@
-using PlayerData;
 using System;
 using Tools;
 using UnityEngine;
@@ -54,7 +53,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Other
         /// </summary>
         public static double GetPlanetEfficency(int id)
         {
-            var planetReward = DataResources.PlanetsDataWrapper.GetResourcesOfPlanet(id);
+            var planetReward = PlayerData.DataResources.PlanetsDataWrapper.GetResourcesOfPlanet(id);
             double rewards = 0;
             for (int i = 0; i < 10; i++)
             {
@@ -91,7 +90,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Other
             }
 
             isInited = true;
-            DataResources.AddMoneyEvent += (double value, Game.Enums.TypeMoney typeMoney) =>
+            PlayerData.DataResources.AddMoneyEvent += (double value, Game.Enums.TypeMoney typeMoney) =>
             {
                 CoinsPerSecondChangedEvent?.Invoke();
             };

@@ -1,8 +1,5 @@
 using AnaliticsScripts;
-using Configs;
 using CoreScripts.PlayerData.SaveModels.PlayerDatas.Other;
-using Money;
-using PlayerData;
 using System;
 using System.Collections.Generic;
 using System.Linq;

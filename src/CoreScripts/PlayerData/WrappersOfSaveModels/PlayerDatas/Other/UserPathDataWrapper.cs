@@ -1,4 +1,3 @@
-using DefaultNamespace.UserPath;
 using Game.Enums;
 using System;
 

@@ -1,0 +1,15 @@
+namespace Dordevel
+{
+    public interface INetworkInterstitial
+    {
+        void OnInitInterstitial();
+
+        void OnBeginLoadInterstitial();
+
+        bool IsInterstitialReady();
+
+        void ShowInterstitial();
+
+        bool IsInterstitialEnabled();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Game.Enums
+{
+    public enum TypeGameUnitStates
+    {
+        Free,
+        Busy,
+        Working,
+        Autopilot
+    }
+}

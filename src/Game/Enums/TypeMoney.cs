@@ -1,0 +1,9 @@
+namespace Game.Enums
+{
+    public enum TypeMoney
+    {
+        Coin,
+        Diamond,
+        Free
+    }
+}

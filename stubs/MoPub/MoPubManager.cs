@@ -1,0 +1,111 @@
+// Stand-in for the MoPub SDK's MoPubManager (an ad service, not rebuilt): its events answer MoPubAndroid's
+// calls on later frames (Host.UpdateEvent), as the real SDK answers asynchronously. A call made in frame F
+// (or between frames F-1 and F) is answered in frame F+1; a show: shown and impression in F+1, the close in F+2.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class MoPubManager
+{
+    private static readonly List<KeyValuePair<long, Action>> answers = new List<KeyValuePair<long, Action>>();
+
+#pragma warning disable CS0067 // no ad expires here
+    public static event Action<string> OnInterstitialExpiredEvent;
+    public static event Action<string> OnRewardedVideoExpiredEvent;
+#pragma warning restore CS0067
+
+    public static event Action<string> OnSdkInitializedEvent;
+    public static event Action<string> OnInterstitialLoadedEvent;
+    public static event Action<string, string> OnInterstitialFailedEvent;
+    public static event Action<string> OnInterstitialShownEvent;
+    public static event Action<string> OnInterstitialDismissedEvent;
+    public static event Action<string> OnRewardedVideoLoadedEvent;
+    public static event Action<string, string> OnRewardedVideoFailedEvent;
+    public static event Action<string> OnRewardedVideoShownEvent;
+    public static event Action<string, string, float> OnRewardedVideoReceivedRewardEvent;
+    public static event Action<string> OnRewardedVideoClosedEvent;
+    public static event Action<string, MoPubBase.ImpressionData> OnImpressionTrackedEvent;
+
+    internal static void AnswerInitialized(string adUnitId)
+    {
+        Later(1, () => OnSdkInitializedEvent?.Invoke(adUnitId));
+    }
+
+    internal static void AnswerInterstitialRequest(string adUnitId)
+    {
+        if (string.IsNullOrEmpty(adUnitId))
+        {
+            Later(1, () => OnInterstitialFailedEvent?.Invoke(adUnitId, "NO_FILL"));
+        }
+        else
+        {
+            Later(1, () => OnInterstitialLoadedEvent?.Invoke(adUnitId));
+        }
+    }
+
+    internal static void AnswerRewardedRequest(string adUnitId)
+    {
+        if (string.IsNullOrEmpty(adUnitId))
+        {
+            Later(1, () => OnRewardedVideoFailedEvent?.Invoke(adUnitId, "NO_FILL"));
+        }
+        else
+        {
+            Later(1, () => OnRewardedVideoLoadedEvent?.Invoke(adUnitId));
+        }
+    }
+
+    internal static void AnswerInterstitialShow(string adUnitId)
+    {
+        Later(1, () =>
+        {
+            OnInterstitialShownEvent?.Invoke(adUnitId);
+            TrackImpression(adUnitId);
+        });
+        Later(2, () => OnInterstitialDismissedEvent?.Invoke(adUnitId));
+    }
+
+    internal static void AnswerRewardedShow(string adUnitId)
+    {
+        Later(1, () =>
+        {
+            OnRewardedVideoShownEvent?.Invoke(adUnitId);
+            TrackImpression(adUnitId);
+        });
+        Later(2, () =>
+        {
+            OnRewardedVideoReceivedRewardEvent?.Invoke(adUnitId, "", 0);
+            OnRewardedVideoClosedEvent?.Invoke(adUnitId);
+        });
+    }
+
+    private static void TrackImpression(string adUnitId)
+    {
+        var data = new MoPubBase.ImpressionData { AdUnitId = adUnitId, PublisherRevenue = 0 };
+        OnImpressionTrackedEvent?.Invoke(adUnitId, data);
+    }
+
+    /// <summary>Runs `answer` in the UpdateEvent of the `frames`-th frame after the current one.</summary>
+    private static void Later(int frames, Action answer)
+    {
+        // Host.Reset clears the subscribers, so the one subscription is renewed here.
+        answers.Add(new KeyValuePair<long, Action>(Frame + frames, answer));
+        Host.UpdateEvent -= Update;
+        Host.UpdateEvent += Update;
+    }
+
+    /// <summary>Frames run before the current one (Time.time holds through a frame).</summary>
+    private static long Frame => (long) Math.Round(Time.time / Time.deltaTime);
+
+    private static void Update()
+    {
+        foreach (var answer in answers.ToArray())
+        {
+            if (Frame >= answer.Key)
+            {
+                answers.Remove(answer);
+                answer.Value();
+            }
+        }
+    }
+}
