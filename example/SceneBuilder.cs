@@ -160,6 +160,7 @@ namespace Example
             Set(place, "price", Node("Price", place, typeof(TextMesh)));
             Set(place, "block", Node("Block", place, typeof(SpriteRenderer)));
             Set(place, "Glow", Node("Glow", place, typeof(SpriteRenderer)));
+            Get<SpriteRenderer>(place.transform.Find("Glow").gameObject).color = new Color(1, 1, 1, 0);
             Set(place, "upgradeIndicator", Node("UpgradeIndicator", place, typeof(SpriteRenderer)).transform);
             Set(shipyard, "popupController", popups);
             Set(shipyard, "prefabOfTavernCell", place);

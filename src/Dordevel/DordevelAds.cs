@@ -1,118 +1,82 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace Dordevel
 {
     /// <summary>
-    /// The SDK's scene object, with an AnalyticsManager on the same GameObject. Ads go to the
-    /// networks of the settings' queues, each show to the first network in its queue that is ready;
-    /// analytics go to the AnalyticsManager.
+    /// The SDK's scene object, with an AnalyticsManager on the same GameObject. Each show goes to the
+    /// first ready network of its settings queue; analytics go to the AnalyticsManager, and a call
+    /// that names no network goes to its default, Amplitude.
     /// </summary>
     public class DordevelAds : MonoBehaviour, IDordevel
     {
         private const string PersonalizedAdsKey = "Dordevel_PersonalizedAds";
         private const string UserIdKey = "Dordevel_UserId";
 
-        // The networks live for the app's lifetime and add their SDK handlers on each begin-load,
-        // so each begins to load once, whichever DordevelAds inits it.
-        private static readonly HashSet<INetworkInterstitial> loadingInterstitials = new HashSet<INetworkInterstitial>();
-        private static readonly HashSet<INetworkRewarded> loadingRewarded = new HashSet<INetworkRewarded>();
+        // The networks live as long as the app and add their SDK handlers at each begin-load, so
+        // they begin to load once, at the first Init of the process.
+        private static bool isLoadingBegun;
 
-        private readonly List<INetworkInterstitial> interstitialNetworks = new List<INetworkInterstitial>();
-        private readonly List<INetworkRewarded> rewardedNetworks = new List<INetworkRewarded>();
-        private readonly List<INetworkNative> nativeNetworks = new List<INetworkNative>();
-
-        private AnalyticsManager analyticsManager;
-        private bool isInited;
+        private INetworkInterstitial[] interstitials = new INetworkInterstitial[0];
+        private INetworkRewarded[] rewardeds = new INetworkRewarded[0];
+        private INetworkNative[] natives = new INetworkNative[0];
         private bool isAdsDisabled;
         private Action onWatchCompleted;
         private Action onClose;
 
-        public bool IsInterstitialLoaded
-        {
-            get { return interstitialNetworks.Exists(network => network.IsInterstitialReady()); }
-        }
+        public bool IsInterstitialLoaded => interstitials.Any(x => x.IsInterstitialReady());
 
-        public bool IsRewardedVideoLoaded
-        {
-            get { return rewardedNetworks.Exists(network => network.IsRewardedReady()); }
-        }
+        public bool IsRewardedVideoLoaded => rewardeds.Any(x => x.IsRewardedReady());
 
         public bool IsRewardedVideoShowing { get; private set; }
 
         /// <summary>
         /// The player's consent, kept in PlayerPrefs under "Dordevel_PersonalizedAds" (1 by default).
         /// </summary>
-        public bool CanShowPersonalizedAds
-        {
-            get { return PlayerPrefs.GetInt(PersonalizedAdsKey, 1) == 1; }
-        }
+        public bool CanShowPersonalizedAds => PlayerPrefs.GetInt(PersonalizedAdsKey, 1) == 1;
 
-        private AnalyticsManager Analytics
-        {
-            get
-            {
-                if (analyticsManager == null)
-                {
-                    analyticsManager = GetComponent<AnalyticsManager>();
-                }
+        private AnalyticsManager Analytics => GetComponent<AnalyticsManager>();
 
-                return analyticsManager;
-            }
-        }
+        public GameObject GetGameObject() => gameObject;
 
-        public GameObject GetGameObject()
-        {
-            return gameObject;
-        }
-
-        /// <summary>
-        /// Sets up the analytics wrappers and the ad networks of the settings' queues; a second
-        /// call does nothing.
-        /// </summary>
         public void Init()
         {
-            if (isInited)
-            {
-                return;
-            }
-
-            isInited = true;
             Analytics.SetValues();
-
-            foreach (AdNetwork network in SettingsSDK.GetInterstitialNetworksQueue())
+            interstitials = SettingsSDK.GetInterstitialNetworksQueue().Select(x => NetworksFactory.GetWrapperFor(x).GetInterstitial()).ToArray();
+            rewardeds = SettingsSDK.GetRewardedNetworksQueue().Select(x => NetworksFactory.GetWrapperFor(x).GetRewarded()).ToArray();
+            natives = SettingsSDK.GetNativeNetworksQueue().Select(x => NetworksFactory.GetWrapperFor(x).GetNative()).ToArray();
+            foreach (var network in interstitials)
             {
-                var interstitial = NetworksFactory.GetWrapperFor(network).GetInterstitial();
-                interstitial.OnInitInterstitial();
-                if (loadingInterstitials.Add(interstitial))
-                {
-                    interstitial.OnBeginLoadInterstitial();
-                }
-
-                interstitialNetworks.Add(interstitial);
+                network.OnInitInterstitial();
             }
 
-            foreach (AdNetwork network in SettingsSDK.GetRewardedNetworksQueue())
+            foreach (var network in rewardeds)
             {
-                var rewarded = NetworksFactory.GetWrapperFor(network).GetRewarded();
-                rewarded.OnInitRewarded(OnRewardedCompleted, OnRewardedClosed);
-                if (loadingRewarded.Add(rewarded))
-                {
-                    rewarded.OnBeginLoadRewarded();
-                }
-
-                rewardedNetworks.Add(rewarded);
+                network.OnInitRewarded(OnRewardedCompleted, OnRewardedClosed);
             }
 
-            foreach (AdNetwork network in SettingsSDK.GetNativeNetworksQueue())
+            foreach (var network in natives)
             {
-                var native = NetworksFactory.GetWrapperFor(network).GetNative();
-                native.OnInitNative();
-                native.LoadNative();
-                nativeNetworks.Add(native);
+                network.OnInitNative();
+                network.LoadNative();
+            }
+
+            if (!isLoadingBegun)
+            {
+                isLoadingBegun = true;
+                foreach (var network in interstitials)
+                {
+                    network.OnBeginLoadInterstitial();
+                }
+
+                foreach (var network in rewardeds)
+                {
+                    network.OnBeginLoadRewarded();
+                }
             }
         }
 
@@ -126,32 +90,23 @@ namespace Dordevel
 
         public void ShowInterstitial()
         {
-            if (isAdsDisabled)
-            {
-                return;
-            }
-
-            var network = interstitialNetworks.Find(interstitial => interstitial.IsInterstitialReady());
-            if (network != null)
+            var network = interstitials.FirstOrDefault(x => x.IsInterstitialReady());
+            if (!isAdsDisabled && network != null)
             {
                 network.ShowInterstitial();
             }
         }
 
         /// <summary>
-        /// onWatchCompleted runs when the reward is granted, onClose when the ad closes; with no
-        /// ad ready, only onClose runs, at once.
+        /// onWatchCompleted runs when the reward is granted, onClose when the ad closes; with no ad
+        /// ready, only onClose runs, at once.
         /// </summary>
         public void ShowRewardedVideoAd(Action onWatchCompleted, Action onClose = null)
         {
-            var network = rewardedNetworks.Find(rewarded => rewarded.IsRewardedReady());
+            var network = rewardeds.FirstOrDefault(x => x.IsRewardedReady());
             if (network == null)
             {
-                if (onClose != null)
-                {
-                    onClose();
-                }
-
+                onClose?.Invoke();
                 return;
             }
 
@@ -163,34 +118,23 @@ namespace Dordevel
 
         private void OnRewardedCompleted()
         {
-            var callback = onWatchCompleted;
-            onWatchCompleted = null;
-            if (callback != null)
-            {
-                callback();
-            }
+            onWatchCompleted?.Invoke();
         }
 
         private void OnRewardedClosed()
         {
             var callback = onClose;
-            onWatchCompleted = null;
-            onClose = null;
+            onWatchCompleted = onClose = null;
             IsRewardedVideoShowing = false;
-            if (callback != null)
-            {
-                callback();
-            }
+            callback?.Invoke();
         }
 
         /// <summary>
-        /// Shows the first loaded native ad on the icon and label; returns its click action, or
-        /// null when none is loaded.
+        /// The first loaded native ad on the icon and label: its click action, or null when none is loaded.
         /// </summary>
         public Action ShowNativeOn(Image icon, Text label)
         {
-            var network = nativeNetworks.Find(native => native.IsNativeLoaded());
-            return network == null ? null : network.ShowNative(icon, label);
+            return natives.FirstOrDefault(x => x.IsNativeLoaded())?.ShowNative(icon, label);
         }
 
         public void ExecuteWithDelay(float delay, Action callback)
@@ -209,162 +153,95 @@ namespace Dordevel
         /// </summary>
         public string GetUserIds()
         {
-            string userId = PlayerPrefs.GetString(UserIdKey, string.Empty);
-            if (userId.Length == 0)
+            if (!PlayerPrefs.HasKey(UserIdKey))
             {
-                userId = Guid.NewGuid().ToString("N");
-                PlayerPrefs.SetString(UserIdKey, userId);
+                PlayerPrefs.SetString(UserIdKey, Guid.NewGuid().ToString("N"));
             }
 
-            return "UserId: " + userId;
+            return "UserId: " + PlayerPrefs.GetString(UserIdKey);
         }
 
-        public void SendSessionStart(Dictionary<string, object> dict)
+        private static AnalyticsNetwork[] OrDefault(AnalyticsNetwork[] targetNetworks)
         {
-            Analytics.SessionStart(dict);
+            return targetNetworks.Length == 0 ? new[] { AnalyticsNetwork.Amplitude } : targetNetworks;
         }
 
-        public void setUserProperties(Dictionary<string, object> dict)
-        {
-            Analytics.setUserProperties(dict);
-        }
+        public void SendSessionStart(Dictionary<string, object> dict) => Analytics.SessionStart(dict);
 
-        public void SendEvent(string name, Dictionary<string, object> dict, AnalyticsNetwork targetNetwork)
-        {
+        public void setUserProperties(Dictionary<string, object> dict) => Analytics.setUserProperties(dict);
+
+        public void SendEvent(string name, Dictionary<string, object> dict, AnalyticsNetwork targetNetwork) =>
             Analytics.SendEvent(name, dict, targetNetwork);
-        }
 
-        public void SendEvent(string name, Dictionary<string, object> dict, params AnalyticsNetwork[] targetNetworks)
-        {
-            Analytics.SendEvent(name, dict, targetNetworks);
-        }
+        public void SendEvent(string name, Dictionary<string, object> dict, params AnalyticsNetwork[] targetNetworks) =>
+            Analytics.SendEvent(name, dict, OrDefault(targetNetworks));
 
-        public void SendEvent(string p1, AnalyticsNetwork targetNetwork)
-        {
-            Analytics.SendEvent(p1, targetNetwork);
-        }
+        public void SendEvent(string p1, AnalyticsNetwork targetNetwork) => Analytics.SendEvent(p1, targetNetwork);
 
-        public void SendEvent(string p1, params AnalyticsNetwork[] targetNetworks)
-        {
-            Analytics.SendEvent(p1, targetNetworks);
-        }
+        public void SendEvent(string p1, params AnalyticsNetwork[] targetNetworks) =>
+            Analytics.SendEvent(p1, OrDefault(targetNetworks));
 
-        public void SendEvent(string p1, string p2, AnalyticsNetwork targetNetwork)
-        {
+        public void SendEvent(string p1, string p2, AnalyticsNetwork targetNetwork) =>
             Analytics.SendEvent(p1, p2, targetNetwork);
-        }
 
-        public void SendEvent(string p1, string p2, params AnalyticsNetwork[] targetNetworks)
-        {
-            Analytics.SendEvent(p1, p2, targetNetworks);
-        }
+        public void SendEvent(string p1, string p2, params AnalyticsNetwork[] targetNetworks) =>
+            Analytics.SendEvent(p1, p2, OrDefault(targetNetworks));
 
-        public void SendEvent(string p1, string p2, string p3, AnalyticsNetwork targetNetwork)
-        {
+        public void SendEvent(string p1, string p2, string p3, AnalyticsNetwork targetNetwork) =>
             Analytics.SendEvent(p1, p2, p3, targetNetwork);
-        }
 
-        public void SendEvent(string p1, string p2, string p3, params AnalyticsNetwork[] targetNetworks)
-        {
-            Analytics.SendEvent(p1, p2, p3, targetNetworks);
-        }
+        public void SendEvent(string p1, string p2, string p3, params AnalyticsNetwork[] targetNetworks) =>
+            Analytics.SendEvent(p1, p2, p3, OrDefault(targetNetworks));
 
-        public void SendEvent(string p1, string p2, string p3, string p4, AnalyticsNetwork targetNetwork)
-        {
+        public void SendEvent(string p1, string p2, string p3, string p4, AnalyticsNetwork targetNetwork) =>
             Analytics.SendEvent(p1, p2, p3, p4, targetNetwork);
-        }
 
-        public void SendEvent(string p1, string p2, string p3, string p4, params AnalyticsNetwork[] targetNetworks)
-        {
-            Analytics.SendEvent(p1, p2, p3, p4, targetNetworks);
-        }
+        public void SendEvent(string p1, string p2, string p3, string p4, params AnalyticsNetwork[] targetNetworks) =>
+            Analytics.SendEvent(p1, p2, p3, p4, OrDefault(targetNetworks));
 
-        public void SendEvent(string p1, string p2, string p3, string p4, string p5, AnalyticsNetwork targetNetwork)
-        {
+        public void SendEvent(string p1, string p2, string p3, string p4, string p5, AnalyticsNetwork targetNetwork) =>
             Analytics.SendEvent(p1, p2, p3, p4, p5, targetNetwork);
-        }
 
-        public void SendEvent(string p1, string p2, string p3, string p4, string p5,
-            params AnalyticsNetwork[] targetNetworks)
-        {
-            Analytics.SendEvent(p1, p2, p3, p4, p5, targetNetworks);
-        }
+        public void SendEvent(string p1, string p2, string p3, string p4, string p5, params AnalyticsNetwork[] targetNetworks) =>
+            Analytics.SendEvent(p1, p2, p3, p4, p5, OrDefault(targetNetworks));
 
-        public void SendEventForced(string name, Dictionary<string, object> dict)
-        {
-            Analytics.SendEventForced(name, dict);
-        }
+        public void SendEventForced(string name, Dictionary<string, object> dict) => Analytics.SendEventForced(name, dict);
 
-        public void SendEventForced(string p1, AnalyticsNetwork targetNetwork)
-        {
-            Analytics.SendEventForced(p1, targetNetwork);
-        }
+        public void SendEventForced(string p1, AnalyticsNetwork targetNetwork) => Analytics.SendEventForced(p1, targetNetwork);
 
-        public void SendEventForced(string p1, params AnalyticsNetwork[] targetNetworks)
-        {
-            Analytics.SendEventForced(p1, targetNetworks);
-        }
+        public void SendEventForced(string p1, params AnalyticsNetwork[] targetNetworks) =>
+            Analytics.SendEventForced(p1, OrDefault(targetNetworks));
 
-        public void SendEventForced(string p1, string p2, AnalyticsNetwork targetNetwork)
-        {
+        public void SendEventForced(string p1, string p2, AnalyticsNetwork targetNetwork) =>
             Analytics.SendEventForced(p1, p2, targetNetwork);
-        }
 
-        public void SendEventForced(string p1, string p2, params AnalyticsNetwork[] targetNetworks)
-        {
-            Analytics.SendEventForced(p1, p2, targetNetworks);
-        }
+        public void SendEventForced(string p1, string p2, params AnalyticsNetwork[] targetNetworks) =>
+            Analytics.SendEventForced(p1, p2, OrDefault(targetNetworks));
 
-        public void SendEventForced(string p1, string p2, string p3, AnalyticsNetwork targetNetwork)
-        {
+        public void SendEventForced(string p1, string p2, string p3, AnalyticsNetwork targetNetwork) =>
             Analytics.SendEventForced(p1, p2, p3, targetNetwork);
-        }
 
-        public void SendEventForced(string p1, string p2, string p3, params AnalyticsNetwork[] targetNetworks)
-        {
-            Analytics.SendEventForced(p1, p2, p3, targetNetworks);
-        }
+        public void SendEventForced(string p1, string p2, string p3, params AnalyticsNetwork[] targetNetworks) =>
+            Analytics.SendEventForced(p1, p2, p3, OrDefault(targetNetworks));
 
-        public void SendEventForced(string p1, string p2, string p3, string p4, AnalyticsNetwork targetNetwork)
-        {
+        public void SendEventForced(string p1, string p2, string p3, string p4, AnalyticsNetwork targetNetwork) =>
             Analytics.SendEventForced(p1, p2, p3, p4, targetNetwork);
-        }
 
-        public void SendEventForced(string p1, string p2, string p3, string p4, params AnalyticsNetwork[] targetNetworks)
-        {
-            Analytics.SendEventForced(p1, p2, p3, p4, targetNetworks);
-        }
+        public void SendEventForced(string p1, string p2, string p3, string p4, params AnalyticsNetwork[] targetNetworks) =>
+            Analytics.SendEventForced(p1, p2, p3, p4, OrDefault(targetNetworks));
 
-        public void SendEventForced(string p1, string p2, string p3, string p4, string p5,
-            AnalyticsNetwork targetNetwork)
-        {
+        public void SendEventForced(string p1, string p2, string p3, string p4, string p5, AnalyticsNetwork targetNetwork) =>
             Analytics.SendEventForced(p1, p2, p3, p4, p5, targetNetwork);
-        }
 
-        public void SendEventForced(string p1, string p2, string p3, string p4, string p5,
-            params AnalyticsNetwork[] targetNetworks)
-        {
-            Analytics.SendEventForced(p1, p2, p3, p4, p5, targetNetworks);
-        }
+        public void SendEventForced(string p1, string p2, string p3, string p4, string p5, params AnalyticsNetwork[] targetNetworks) =>
+            Analytics.SendEventForced(p1, p2, p3, p4, p5, OrDefault(targetNetworks));
 
-        public void SendEventLevelReached(int levelIndex)
-        {
-            Analytics.LevelReached(levelIndex);
-        }
+        public void SendEventLevelReached(int levelIndex) => Analytics.LevelReached(levelIndex);
 
-        public void SendEventRewardRequested(string rewardType)
-        {
-            Analytics.RewardRequested(rewardType);
-        }
+        public void SendEventRewardRequested(string rewardType) => Analytics.RewardRequested(rewardType);
 
-        public void SendEventRewardReceived(string rewardType)
-        {
-            Analytics.RewardReceived(rewardType);
-        }
+        public void SendEventRewardReceived(string rewardType) => Analytics.RewardReceived(rewardType);
 
-        public void SendEventNewCreatureWasOpened(string creatureInfo)
-        {
-            Analytics.NewCreatureWasOpened(creatureInfo);
-        }
+        public void SendEventNewCreatureWasOpened(string creatureInfo) => Analytics.NewCreatureWasOpened(creatureInfo);
     }
 }

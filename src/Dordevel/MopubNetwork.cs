@@ -210,6 +210,11 @@ namespace Dordevel
             rewardedAdUnit = DordevelIDChecker.GetTokenByType(TokenType.Mopub_rewarded);
             isRewardedEnabled = !string.IsNullOrEmpty(rewardedAdUnit);
             isRewardedLoading = false;
+
+            if (isRewardedEnabled && !isInterstitialEnabled)
+            {
+                Init(rewardedAdUnit);
+            }
         }
 
         private void LoadRewardedIfNotLoaded()

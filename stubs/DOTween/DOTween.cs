@@ -17,7 +17,6 @@ namespace DG.Tweening
 
         internal static void Add(Tween tween)
         {
-            // Host.Reset clears the subscribers, so the one subscription is renewed here.
             Host.UpdateEvent -= Update;
             Host.UpdateEvent += Update;
             tweens.Add(tween);

@@ -88,20 +88,21 @@ public static class MoPubManager
     /// <summary>Runs `answer` in the UpdateEvent of the `frames`-th frame after the current one.</summary>
     private static void Later(int frames, Action answer)
     {
-        // Host.Reset clears the subscribers, so the one subscription is renewed here.
-        answers.Add(new KeyValuePair<long, Action>(Frame + frames, answer));
+        // Answers still pending at Host.Reset arrive in the next scene's frames: the SDK outlives a scene.
+        answers.Add(new KeyValuePair<long, Action>(updates + frames + 1, answer));
         Host.UpdateEvent -= Update;
         Host.UpdateEvent += Update;
     }
 
-    /// <summary>Frames run before the current one (Time.time holds through a frame).</summary>
-    private static long Frame => (long) Math.Round(Time.time / Time.deltaTime);
+    /// <summary>The frames whose UpdateEvent this stand-in has seen.</summary>
+    private static long updates;
 
     private static void Update()
     {
+        updates++;
         foreach (var answer in answers.ToArray())
         {
-            if (Frame >= answer.Key)
+            if (updates >= answer.Key)
             {
                 answers.Remove(answer);
                 answer.Value();

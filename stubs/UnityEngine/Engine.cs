@@ -304,7 +304,6 @@ namespace UnityEngine
             Scenes.Clear();
             Assets.Clear();
             PlayerPrefs.DeleteAll();
-            UpdateSubscribers = null;
             Frame = 0;
             Now = 0;
         }

@@ -39,8 +39,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A fresh engine: every object destroyed (OnDisable/OnDestroy run), scenes, resources, PlayerPrefs
-        /// and UpdateEvent subscribers cleared, frame count and time back to 0.
+        /// A fresh engine: every object destroyed (OnDisable/OnDestroy run), scenes, resources and PlayerPrefs
+        /// cleared (UpdateEvent subscribers, the SDK stand-ins, stay), frame count and time back to 0.
         /// </summary>
         public static void Reset()
         {

@@ -1,6 +1,7 @@
 using CoreScripts;
 using CoreScripts.BaseScripts;
 using CoreScripts.PlayerData;
+using CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Other;
 using UI.Popups.Controllers;
 using UnityEngine;
 using UnityEngine.UI;
@@ -47,6 +48,8 @@ namespace UI.GameUI
         {
             double coinsPerSecond = PlayerData.DataResources.CoinsPerSecond;
             coinsPerSecondText.text = coinsPerSecond.ToPostfixNotation() + "/s";
+            // Red while a planet cannot supply the shuttles flying to it.
+            coinsPerSecondText.color = CoinsPerSecond.IsEfficent ? Color.white : Color.red;
         }
 
         private void RefreshLevel()

@@ -71,7 +71,7 @@ namespace Game.Tavern.InteractiveLogics
 
         public void StartGlowing(int numberOfPopups)
         {
-            if(numberOfPopups != 0) return;
+            if(numberOfPopups != 0 || actualCellData.IsGlowed) return;
             Sequence sequence = DOTween.Sequence();
             sequence.Append(DOVirtual.Float(0, 1, 0.5f, (value) =>
             {

@@ -32,5 +32,13 @@ namespace UI.Popups.Core
             countPopups--;
             NumberOfPopupsChangedEvent?.Invoke(countPopups);
         }
+
+        /// <summary>
+        /// A popup destroyed open (its scene unloaded) no longer counts.
+        /// </summary>
+        private void OnDestroy()
+        {
+            if (isOpened) countPopups--;
+        }
     }
 }

@@ -25,7 +25,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Other
                 var shuttleInfo = PlayerData.DataSpace.GetShuttleUnitDataFromPartyPlace(i);
                 if (shuttleInfo != null)
                 {
-                    var efficency = GetPlanetEfficency(shuttleInfo.ShuttleClass);
+                    var efficency = GetPlanetEfficency(PlayerData.DataSpace.GetIdActualLocation);
                     double moneyValue = Balance.GetReward((ulong)shuttleInfo.MaxMailsValue) * efficency;
                     // Trip time is one full orbit plus two loads. For example, speed 36,
                     // multiplier 1 and load time 2 give 10 + 4 = 14 seconds.
