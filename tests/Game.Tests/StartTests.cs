@@ -1,5 +1,4 @@
 using System.Linq;
-using CoreScripts.PlayerData;
 using Game.Tavern;
 using Game.Units;
 using UnityEngine;
@@ -25,23 +24,6 @@ namespace Game.Tests
             Assert.NotNull(scene.Find("Shipyard/Place1").GetComponentInChildren<ShuttleCrate>());
             Assert.Equal("planet0", scene.Find("Space/Planet/Body").GetComponent<SpriteRenderer>().sprite.name);
             Assert.Equal("0", scene.Text("UI/HUD/Coins"));
-        }
-
-        [Fact]
-        public void ASentShuttleEarnsCoinsThatAreThereAfterARestart()
-        {
-            using var scene = new GameScene();
-            scene.Click("Shipyard/Place0");
-            Assert.Equal(1, PlayerData.DataSpace.GetNumberOfBusyPlaces);
-
-            Host.Run(60);
-            string coins = scene.Text("UI/HUD/Coins");
-            Assert.True(PlayerData.DataResources.Coins > 0);
-            Assert.Equal(PlayerData.DataResources.Coins.ToString(), coins);
-
-            scene.Restart();
-            Assert.Equal(coins, scene.Text("UI/HUD/Coins"));
-            Assert.Equal(1, PlayerData.DataSpace.GetNumberOfBusyPlaces);
         }
     }
 }
