@@ -183,22 +183,12 @@ namespace UnityEngine
     public struct Mathf
     {
         public const float PI = (float)Math.PI;
-        public const float Deg2Rad = PI / 180f;
-        public const float Rad2Deg = 180f / PI;
 
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Cos(float f) => (float)Math.Cos(f);
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
-        public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-        public static float Abs(float f) => Math.Abs(f);
-        public static int Min(int a, int b) => a < b ? a : b;
-        public static float Min(float a, float b) => a < b ? a : b;
         public static int Max(int a, int b) => a > b ? a : b;
-        public static float Max(float a, float b) => a > b ? a : b;
         public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
-        public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-        public static float Clamp01(float value) => Clamp(value, 0, 1);
-        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     }
 
     [Serializable]
@@ -223,7 +213,6 @@ namespace UnityEngine
 
         public static Color white => new Color(1, 1, 1, 1);
         public static Color red => new Color(1, 0, 0, 1);
-        public static Color black => new Color(0, 0, 0, 1);
         public static Color clear => new Color(0, 0, 0, 0);
 
         public override string ToString() =>

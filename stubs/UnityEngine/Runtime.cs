@@ -10,7 +10,6 @@ namespace UnityEngine
     public class Time
     {
         public static float deltaTime => (float)Engine.FrameTime;
-        public static float fixedDeltaTime => (float)Engine.FrameTime;
 
         /// <summary>Game time at the start of this frame: 0.02 s for each frame run before it.</summary>
         public static float time => (float)Engine.Now;
@@ -19,7 +18,6 @@ namespace UnityEngine
     public class Debug
     {
         public static void Log(object message) => Console.Out.WriteLine(Text(message));
-        public static void LogWarning(object message) => Console.Out.WriteLine("Warning: " + Text(message));
         public static void LogError(object message) => Console.Out.WriteLine("Error: " + Text(message));
 
         private static string Text(object message) => message?.ToString() ?? "Null";
@@ -33,14 +31,9 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) => Values[key] = value;
-        public static void SetFloat(string key, float value) => Values[key] = value;
         public static void SetString(string key, string value) => Values[key] = value;
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) => Values.Remove(key);
         public static void DeleteAll() => Values.Clear();
-        public static void Save()
-        {
-        }
     }
 
     /// <summary>The values are set by the host.</summary>

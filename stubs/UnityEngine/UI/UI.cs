@@ -24,7 +24,6 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public Sprite sprite { get; set; }
-        public float fillAmount { get; set; } = 1;
     }
 
     public class Text : MaskableGraphic
@@ -50,7 +49,6 @@ namespace UnityEngine.UI
             private List<Action> listeners = new List<Action>();
 
             public void AddListener(Action call) => listeners.Add(call);
-            public void RemoveListener(Action call) => listeners.Remove(call);
 
             public void Invoke()
             {
