@@ -113,8 +113,8 @@ namespace Example
         }
 
         /// <summary>
-        /// Each active object under the path (every root when empty), indented, with its texts and
-        /// sprite names.
+        /// Each active object under the path (every root when empty), indented, with its texts, sprite
+        /// names and the clips that play.
         /// </summary>
         public static string Show(string path)
         {
@@ -147,6 +147,8 @@ namespace Example
                 if (sprite.sprite != null) text.Append($" [{sprite.sprite.name}]");
             foreach (var image in item.GetComponents<UnityEngine.UI.Image>())
                 if (image.sprite != null) text.Append($" [{image.sprite.name}]");
+            foreach (var source in item.GetComponents<AudioSource>())
+                if (source.isPlaying) text.Append($" ({source.clip.name})");
             text.AppendLine();
             for (int i = 0; i < item.childCount; i++)
                 Show(item.GetChild(i), depth + 1, text);

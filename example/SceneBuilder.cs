@@ -32,6 +32,7 @@ namespace Example
         {
             Host.RegisterScene("game", BuildGame);
             Host.RegisterScene("ads", BuildAds);
+            Host.RegisterScene("DordevelAdsTestScene2", BuildAds);
         }
 
         public static void BuildGame()

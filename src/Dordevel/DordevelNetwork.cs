@@ -1,8 +1,8 @@
 namespace Dordevel
 {
     /// <summary>
-    /// The publisher's own ad server, which this build does not hold: every capability falls back
-    /// to the dummy network.
+    /// The publisher's own ad network. It supplies no ad type of its own, so interstitial, rewarded
+    /// and native ads each fall back to the dummy network.
     /// </summary>
     public class DordevelNetwork : NetworkSingleton
     {

@@ -9,10 +9,6 @@ namespace Dordevel
 
         void LoadNative();
 
-        bool IsSupported();
-
-        void OnUpdateNative();
-
         bool IsNativeLoaded();
 
         /// <summary>

@@ -1,5 +1,5 @@
 // Stand-in for DG.Tweening.DOTween (DOTween is not on this machine): creates sequences and steps every
-// live tween by Time.deltaTime once a frame (Host.UpdateEvent); a tween whose target was destroyed is
+// live tween by Time.deltaTime once a frame, after every Update; a tween whose target was destroyed is
 // dropped, a finished one too.
 using System.Collections.Generic;
 using UnityEngine;
@@ -17,8 +17,8 @@ namespace DG.Tweening
 
         internal static void Add(Tween tween)
         {
-            Host.UpdateEvent -= Update;
-            Host.UpdateEvent += Update;
+            Engine.UpdateSubscribers -= Update;
+            Engine.UpdateSubscribers += Update;
             tweens.Add(tween);
         }
 

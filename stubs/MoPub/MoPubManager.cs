@@ -1,5 +1,5 @@
 // Stand-in for the MoPub SDK's MoPubManager (an ad service, not rebuilt): its events answer MoPubAndroid's
-// calls on later frames (Host.UpdateEvent), as the real SDK answers asynchronously. A call made in frame F
+// calls on later frames (after their Updates), as the real SDK answers asynchronously. A call made in frame F
 // (or between frames F-1 and F) is answered in frame F+1; a show: shown and impression in F+1, the close in F+2.
 using System;
 using System.Collections.Generic;
@@ -85,16 +85,16 @@ public static class MoPubManager
         OnImpressionTrackedEvent?.Invoke(adUnitId, data);
     }
 
-    /// <summary>Runs `answer` in the UpdateEvent of the `frames`-th frame after the current one.</summary>
+    /// <summary>Runs `answer` after the Updates of the `frames`-th frame after the current one.</summary>
     private static void Later(int frames, Action answer)
     {
         // Answers still pending at Host.Reset arrive in the next scene's frames: the SDK outlives a scene.
         answers.Add(new KeyValuePair<long, Action>(updates + frames + 1, answer));
-        Host.UpdateEvent -= Update;
-        Host.UpdateEvent += Update;
+        Engine.UpdateSubscribers -= Update;
+        Engine.UpdateSubscribers += Update;
     }
 
-    /// <summary>The frames whose UpdateEvent this stand-in has seen.</summary>
+    /// <summary>The frames whose Updates this stand-in has seen run.</summary>
     private static long updates;
 
     private static void Update()

@@ -15,19 +15,12 @@ namespace UnityEngine
 
         private static readonly Assembly StubAssembly = typeof(Object).Assembly;
 
+        /// <summary>Copies a GameObject's hierarchy, or a component's with the copy of the component returned.</summary>
         internal static T Instantiate<T>(T original, Transform parent, bool place, Vector3 position, Quaternion rotation)
             where T : Object
         {
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null)
-            {
-                var asset = (Object)New(original.GetType());
-                CopyFields(original, asset, map, 0);
-                asset.name = original.name + "(Clone)";
-                return (T)asset;
-            }
-
+            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
             GameObject copy = Build(source, map);
             foreach (var pair in map)
             {

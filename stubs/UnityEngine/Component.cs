@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Component, Behaviour, MonoBehaviour and the coroutine types (Unity is not on
 // this machine): messages found by name and called by the frame loop (Engine), coroutines with yields of
-// null, WaitForFixedUpdate, WaitForSeconds (game time) and nested IEnumerators.
+// null, WaitForFixedUpdate and WaitForSeconds (game time).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -25,26 +25,15 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        private bool enabledValue = true;
-
-        public bool enabled
-        {
-            get { return enabledValue; }
-            set
-            {
-                if (enabledValue == value) return;
-                enabledValue = value;
-                if (this is MonoBehaviour mb && owner != null && owner.registered) Engine.Sync(owner, mb);
-            }
-        }
-
-        public bool isActiveAndEnabled => enabledValue && owner != null && owner.activeInHierarchy;
+        public bool isActiveAndEnabled => owner != null && owner.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken;
-        internal bool enabledCalled;
+
+        /// <summary>Its object was active in the hierarchy at the last Sync: Start and the updates run only then.</summary>
+        internal bool active;
         internal bool started;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
@@ -56,7 +45,7 @@ namespace UnityEngine
         {
             if (owner == null || !owner.activeInHierarchy)
             {
-                Debug.LogError($"Coroutine couldn't be started because the the game object '{name}' is inactive!");
+                Debug.LogError($"StartCoroutine on '{name}': its object is not active, so nothing runs.");
                 return null;
             }
 
@@ -75,7 +64,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal readonly IEnumerator routine;
         internal bool waitsForFixedUpdate;
         internal long resumeFrame;
         internal double resumeTime;
@@ -84,7 +73,7 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            stack.Push(routine);
+            this.routine = routine;
         }
     }
 

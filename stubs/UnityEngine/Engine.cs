@@ -1,7 +1,6 @@
 // Stand-in for Unity's player loop (Unity is not on this machine): the live objects and scripts, the
 // script messages called by name, coroutines, destruction, and one frame of 0.02 s (driven by Host).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -14,7 +13,7 @@ namespace UnityEngine
 
         private enum Message
         {
-            Awake, OnEnable, OnDisable, Start, FixedUpdate, Update, LateUpdate, OnDestroy, OnApplicationQuit
+            Awake, Start, FixedUpdate, Update, LateUpdate, OnDestroy, OnApplicationQuit
         }
 
         private static readonly Dictionary<Type, MethodInfo[]> MessageCache = new Dictionary<Type, MethodInfo[]>();
@@ -31,6 +30,7 @@ namespace UnityEngine
         internal static double Now;
         private static bool beforeFixedCoroutines;
 
+        /// <summary>The DOTween and MoPub stand-ins' work of each frame, run after every Update.</summary>
         internal static Action UpdateSubscribers;
 
         internal static void Register(GameObject go)
@@ -45,7 +45,7 @@ namespace UnityEngine
             if (c is MonoBehaviour mb) Behaviours.Add(mb);
         }
 
-        /// <summary>Brings every script under go in line with its active state: Awake, OnEnable, OnDisable.</summary>
+        /// <summary>Brings every script under go in line with its active state: Awake, coroutines stopped.</summary>
         internal static void Sync(GameObject go)
         {
             if (!go.registered || go.destroyed) return;
@@ -64,19 +64,8 @@ namespace UnityEngine
                 if (mb.destroyed) return;
             }
 
-            bool on = mb.enabled && go.activeInHierarchy;
-            if (on && !mb.enabledCalled)
-            {
-                mb.enabledCalled = true;
-                Call(mb, Message.OnEnable);
-            }
-            else if (!on && mb.enabledCalled)
-            {
-                mb.enabledCalled = false;
-                Call(mb, Message.OnDisable);
-            }
-
-            if (!go.activeInHierarchy) StopCoroutines(mb);
+            mb.active = go.activeInHierarchy;
+            if (!mb.active) StopCoroutines(mb);
         }
 
         private static MethodInfo[] Messages(Type type)
@@ -103,7 +92,7 @@ namespace UnityEngine
             if (method == null) return;
             try
             {
-                if (method.Invoke(mb, null) is IEnumerator routine && message == Message.Start) mb.StartCoroutine(routine);
+                method.Invoke(mb, null);
             }
             catch (TargetInvocationException e)
             {
@@ -130,25 +119,12 @@ namespace UnityEngine
             foreach (var obj in pending) DestroyNow(obj);
         }
 
+        /// <summary>A GameObject with its children; any other object is left as it is.</summary>
         internal static void DestroyNow(Object obj)
         {
-            if (obj.destroyed) return;
-            if (obj is GameObject go)
-            {
-                go.transform.parentValue?.children.Remove(go.transform);
-                Teardown(go);
-            }
-            else if (obj is Component c && c.owner != null)
-            {
-                Retire(c);
-                c.owner.components.Remove(c);
-                c.destroyed = true;
-                if (c is MonoBehaviour mb) Behaviours.Remove(mb);
-            }
-            else
-            {
-                obj.destroyed = true;
-            }
+            if (!(obj is GameObject go) || go.destroyed) return;
+            go.transform.parentValue?.children.Remove(go.transform);
+            Teardown(go);
         }
 
         private static void Teardown(GameObject go)
@@ -169,12 +145,7 @@ namespace UnityEngine
         {
             if (!(c is MonoBehaviour mb) || mb.destroyed) return;
             StopCoroutines(mb);
-            if (mb.enabledCalled)
-            {
-                mb.enabledCalled = false;
-                Call(mb, Message.OnDisable);
-            }
-
+            mb.active = false;
             if (mb.awoken) Call(mb, Message.OnDestroy);
             StopCoroutines(mb);
         }
@@ -188,47 +159,30 @@ namespace UnityEngine
         /// <summary>Runs a coroutine up to its next yield and records what it waits for.</summary>
         internal static void Step(Coroutine c)
         {
-            while (!c.done)
+            if (c.done) return;
+            bool more;
+            try
             {
-                if (c.stack.Count == 0)
-                {
-                    c.done = true;
-                    c.owner.coroutines.Remove(c);
-                    return;
-                }
+                more = c.routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                LogException(e);
+                more = false;
+            }
 
-                IEnumerator top = c.stack.Peek();
-                bool more;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    LogException(e);
-                    c.stack.Clear();
-                    continue;
-                }
-
-                if (c.done) return;
-                if (!more)
-                {
-                    c.stack.Pop();
-                    continue;
-                }
-
-                object yielded = top.Current;
-                if (yielded is IEnumerator nested)
-                {
-                    c.stack.Push(nested);
-                    continue;
-                }
-
-                c.waitsForFixedUpdate = yielded is WaitForFixedUpdate;
-                c.resumeFrame = c.waitsForFixedUpdate && beforeFixedCoroutines ? Frame : Frame + 1;
-                c.resumeTime = yielded is WaitForSeconds wait ? Now + wait.seconds : 0;
+            if (c.done) return;
+            if (!more)
+            {
+                c.done = true;
+                c.owner.coroutines.Remove(c);
                 return;
             }
+
+            object yielded = c.routine.Current;
+            c.waitsForFixedUpdate = yielded is WaitForFixedUpdate;
+            c.resumeFrame = c.waitsForFixedUpdate && beforeFixedCoroutines ? Frame : Frame + 1;
+            c.resumeTime = yielded is WaitForSeconds wait ? Now + wait.seconds : 0;
         }
 
         private static void RunCoroutines(bool fixedUpdate)
@@ -251,7 +205,7 @@ namespace UnityEngine
             var snapshot = Behaviours.ToArray();
             foreach (var mb in snapshot)
             {
-                if (mb.destroyed || !mb.enabledCalled || mb.started) continue;
+                if (mb.destroyed || !mb.active || mb.started) continue;
                 mb.started = true;
                 Call(mb, Message.Start);
             }
@@ -284,7 +238,7 @@ namespace UnityEngine
         private static void Each(MonoBehaviour[] snapshot, Message message)
         {
             foreach (var mb in snapshot)
-                if (!mb.destroyed && mb.enabledCalled && mb.started) Call(mb, message);
+                if (!mb.destroyed && mb.active && mb.started) Call(mb, message);
         }
 
         internal static void Quit()
@@ -303,7 +257,7 @@ namespace UnityEngine
             PendingDestroys.Clear();
             Scenes.Clear();
             Assets.Clear();
-            PlayerPrefs.DeleteAll();
+            PlayerPrefs.Forget();
             Frame = 0;
             Now = 0;
         }
@@ -313,7 +267,7 @@ namespace UnityEngine
         {
             if (!Scenes.TryGetValue(name, out var build))
             {
-                Debug.LogError($"Scene '{name}' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
+                Debug.LogError($"No scene named '{name}' is registered with the host.");
                 return;
             }
 

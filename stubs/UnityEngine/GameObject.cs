@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.GameObject (Unity is not on this machine): components, a transform in the
-// parent chain, SetActive with Awake/OnEnable/OnDisable, Find by name or path.
+// parent chain, SetActive with Awake, Find by name or path.
 using System;
 using System.Collections.Generic;
 
@@ -13,10 +13,6 @@ namespace UnityEngine
         internal bool prefab;
         internal bool dontDestroyOnLoad;
         private Transform transformValue;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name) : this(name, typeof(Transform))
         {

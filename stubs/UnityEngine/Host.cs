@@ -8,17 +8,10 @@ namespace UnityEngine
 {
     public static class Host
     {
-        /// <summary>Raised once a frame, after every Update and before the coroutines and LateUpdate.</summary>
-        public static event Action UpdateEvent
-        {
-            add { Engine.UpdateSubscribers += value; }
-            remove { Engine.UpdateSubscribers -= value; }
-        }
-
         /// <summary>
         /// One frame of 0.02 s: pending Destroys, Start for new scripts, FixedUpdate, coroutines waiting
-        /// for it, Update, UpdateEvent, coroutines (null, WaitForSeconds), LateUpdate, Destroys; then
-        /// Time.time advances.
+        /// for it, Update, the DOTween and MoPub stand-ins, coroutines (null, WaitForSeconds), LateUpdate,
+        /// Destroys; then Time.time advances.
         /// </summary>
         public static void Frame()
         {
@@ -39,8 +32,9 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A fresh engine: every object destroyed (OnDisable/OnDestroy run), scenes, resources and PlayerPrefs
-        /// cleared (UpdateEvent subscribers, the SDK stand-ins, stay), frame count and time back to 0.
+        /// A fresh engine: every object destroyed (OnDestroy runs), scenes, resources and the
+        /// PlayerPrefs read into memory cleared (the DOTween and MoPub stand-ins stay), frame count and
+        /// time back to 0.
         /// </summary>
         public static void Reset()
         {

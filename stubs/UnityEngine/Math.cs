@@ -17,11 +17,8 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public static Vector2 zero => new Vector2(0, 0);
-
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-        public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
         public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
@@ -40,8 +37,6 @@ namespace UnityEngine
 
         public int x { get; set; }
         public int y { get; set; }
-
-        public override string ToString() => $"({x}, {y})";
     }
 
     [Serializable]
@@ -58,10 +53,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y) : this(x, y, 0)
-        {
-        }
-
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 up => new Vector3(0, 1, 0);
@@ -69,15 +60,10 @@ namespace UnityEngine
         public static Vector3 left => new Vector3(-1, 0, 0);
         public static Vector3 right => new Vector3(1, 0, 0);
         public static Vector3 forward => new Vector3(0, 0, 1);
-        public static Vector3 back => new Vector3(0, 0, -1);
-
-        public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator *(float d, Vector3 a) => a * d;
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 
         public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
@@ -101,9 +87,6 @@ namespace UnityEngine
             float sign = Dot(axis, Cross(from, to)) < 0 ? -1 : 1;
             return Angle(from, to) * sign;
         }
-
-        public override string ToString() =>
-            string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
     }
 
     [Serializable]
@@ -134,33 +117,10 @@ namespace UnityEngine
             return qy * qx * qz;
         }
 
-        public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
-
         public static Quaternion Inverse(Quaternion q)
         {
             float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
             return n == 0 ? q : new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
-        }
-
-        /// <summary>Euler angles in degrees, each in [0, 360).</summary>
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                double sx = Math.Clamp(2.0 * (w * x - y * z), -1, 1);
-                double ax = Math.Asin(sx);
-                double ay = Math.Atan2(2.0 * (w * y + x * z), 1 - 2.0 * (x * x + y * y));
-                double az = Math.Atan2(2.0 * (w * z + x * y), 1 - 2.0 * (x * x + z * z));
-                return new Vector3(Degrees(ax), Degrees(ay), Degrees(az));
-            }
-            set { this = Euler(value); }
-        }
-
-        private static float Degrees(double radians)
-        {
-            double d = radians * 180 / Math.PI % 360;
-            if (d < 0) d += 360;
-            return d >= 359.9999 ? 0 : (float)d;
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
@@ -175,9 +135,6 @@ namespace UnityEngine
             Vector3 t = Vector3.Cross(u, v) * 2;
             return v + t * q.w + Vector3.Cross(u, t);
         }
-
-        public override string ToString() =>
-            string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
     }
 
     public struct Mathf
@@ -207,16 +164,8 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public Color(float r, float g, float b) : this(r, g, b, 1)
-        {
-        }
-
         public static Color white => new Color(1, 1, 1, 1);
         public static Color red => new Color(1, 0, 0, 1);
-        public static Color clear => new Color(0, 0, 0, 0);
-
-        public override string ToString() =>
-            string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
     }
 
     [Serializable]
@@ -240,16 +189,11 @@ namespace UnityEngine
             return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y
                    && point.z >= lo.z && point.z <= hi.z;
         }
-
-        public override string ToString() => $"Center: {center}, Extents: {extents}";
     }
 
     public static class Random
     {
         private static readonly System.Random Source = new System.Random();
-
-        /// <summary>A float in [0, 1].</summary>
-        public static float value => (float)Source.NextDouble();
 
         public static float Range(float minInclusive, float maxInclusive) =>
             minInclusive + (maxInclusive - minInclusive) * (float)Source.NextDouble();

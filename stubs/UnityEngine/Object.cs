@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Object (Unity is not on this machine): name, destroyed-object null semantics,
-// Instantiate copying a whole hierarchy with its serialized fields (references inside the copy point at
-// the copy), Destroy at the end of the frame, DestroyImmediate, FindObjectOfType and DontDestroyOnLoad.
+// Instantiate copying the whole hierarchy of a GameObject or a component with its serialized fields
+// (references inside the copy point at the copy), Destroy and DestroyImmediate of a GameObject,
+// FindObjectOfType and DontDestroyOnLoad.
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine
@@ -36,8 +37,6 @@ namespace UnityEngine
 
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
 
-        public override string ToString() => $"{name} ({GetType().FullName})";
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return Cloner.Instantiate(original, null, false, default, default);
@@ -50,22 +49,21 @@ namespace UnityEngine
         }
 
         /// <summary>The copy is placed at the world position and rotation given.</summary>
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return Cloner.Instantiate(original, null, true, position, rotation);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
             return Cloner.Instantiate(original, parent, true, position, rotation);
         }
 
-        /// <summary>Destroyed at the end of the current frame (before the next one when called between frames).</summary>
+        /// <summary>
+        /// A GameObject is destroyed at the end of the current frame (before the next one when called between
+        /// frames); a component or an asset is left as it is.
+        /// </summary>
         public static void Destroy(Object obj)
         {
             if (obj) Engine.DestroyLater(obj);
         }
 
+        /// <summary>A GameObject at once; a component or an asset is left as it is.</summary>
         public static void DestroyImmediate(Object obj)
         {
             if (obj) Engine.DestroyNow(obj);

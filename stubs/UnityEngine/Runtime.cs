@@ -1,9 +1,10 @@
 // Stand-in for UnityEngine's runtime services (Unity is not on this machine): Time (a fixed 0.02 s
-// frame), Debug (to the console), PlayerPrefs (in memory), Application, Screen, Resources, UnityException.
+// frame), Debug (to the console), PlayerPrefs (in a file), Application, Screen, Resources, UnityException.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -23,17 +24,45 @@ namespace UnityEngine
         private static string Text(object message) => message?.ToString() ?? "Null";
     }
 
+    /// <summary>
+    /// Kept in PlayerPrefs.json in Application.persistentDataPath: read at the first use after a
+    /// start, written at each set.
+    /// </summary>
     public class PlayerPrefs
     {
-        private static readonly Dictionary<string, object> Values = new Dictionary<string, object>();
+        private static Dictionary<string, object> values;
+
+        private static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
+
+        private static Dictionary<string, object> Values
+        {
+            get
+            {
+                if (values != null) return values;
+                values = new Dictionary<string, object>();
+                if (File.Exists(FilePath))
+                    foreach (var pair in JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(FilePath)))
+                        values[pair.Key] = pair.Value.ValueKind == JsonValueKind.String ? pair.Value.GetString() : pair.Value.GetInt32();
+                return values;
+            }
+        }
 
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-        public static void SetInt(string key, int value) => Values[key] = value;
-        public static void SetString(string key, string value) => Values[key] = value;
+        public static void SetInt(string key, int value) => Set(key, value);
+        public static void SetString(string key, string value) => Set(key, value);
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteAll() => Values.Clear();
+
+        private static void Set(string key, object value)
+        {
+            Values[key] = value;
+            Directory.CreateDirectory(Application.persistentDataPath);
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(values));
+        }
+
+        /// <summary>Forgets the values read, as a new start of the program does.</summary>
+        internal static void Forget() => values = null;
     }
 
     /// <summary>The values are set by the host.</summary>
@@ -84,10 +113,6 @@ namespace UnityEngine
 
     public class UnityException : Exception
     {
-        public UnityException()
-        {
-        }
-
         public UnityException(string message) : base(message)
         {
         }

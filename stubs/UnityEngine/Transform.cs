@@ -30,11 +30,7 @@ namespace UnityEngine
             set { localScaleValue = value; }
         }
 
-        public Transform parent
-        {
-            get { return parentValue; }
-            set { SetParent(value); }
-        }
+        public Transform parent => parentValue;
 
         public Transform root => parentValue == null ? this : parentValue.root;
 
@@ -48,12 +44,6 @@ namespace UnityEngine
         {
             get { return parentValue == null ? localRotationValue : parentValue.rotation * localRotationValue; }
             set { localRotationValue = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value; }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         public Vector3 lossyScale =>

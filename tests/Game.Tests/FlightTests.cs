@@ -41,12 +41,18 @@ namespace Game.Tests
             Vector3 position = shuttle.transform.localPosition;
             float angle = (float)(Math.Atan2(position.y, position.x) * 180 / Math.PI);
             Assert.InRange(angle, 30 + 0.9f * 36, 30 + 1.1f * 36);
-            Assert.True((Object.FindObjectOfType<RegionController>().OrbitalFunction(data.ShuttleClass, angle) - position).magnitude < 1e-3f);
+            Vector3 orbit = Object.FindObjectOfType<RegionController>().OrbitalFunction(data.ShuttleClass, angle);
+            Assert.Equal(orbit.x, position.x, 3);
+            Assert.Equal(orbit.y, position.y, 3);
 
             double before = 0, taken = -1;
-            Host.UpdateEvent += () => before = planets.GetResourcesOfPlanet(0);
             shuttle.OnHalfLapFinished += x => taken = before - planets.GetResourcesOfPlanet(0);
-            FrameUntil(() => taken >= 0);
+            for (int i = 0; i < 2000 && taken < 0; i++)
+            {
+                before = planets.GetResourcesOfPlanet(0);
+                Host.Frame();
+            }
+
             Assert.True(before > data.MaxMailsValue);
             Assert.Equal(data.MaxMailsValue, taken);
 
@@ -143,7 +149,8 @@ namespace Game.Tests
             var item = place.GetComponentInChildren<Sound3DItem>();
             Assert.True(item.IsPlaying);
             Assert.Equal("level_up", item.GetComponent<AudioSource>().clip.name);
-            Assert.True((item.transform.localPosition - new Vector3(1, 2, 0)).magnitude < 1e-5f);
+            Assert.Equal(1, item.transform.localPosition.x, 5);
+            Assert.Equal(2, item.transform.localPosition.y, 5);
             for (int i = 0; i < 5; i++)
                 SoundController.Play3D("money", 0.5f, place, Vector3.zero);
             Assert.Equal(5, place.GetComponentsInChildren<Sound3DItem>().Length);

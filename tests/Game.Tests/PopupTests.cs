@@ -85,6 +85,7 @@ namespace Game.Tests
             Coins(100);
             Assert.Equal("92", buy.text);
 
+            scene.Restart();
             scene.Click("Space/Planet");
             Assert.Equal("mode_selected", scene.Find(Planet + "Max").GetComponent<Image>().sprite.name);
             Assert.Equal("mode", scene.Find(Planet + "x1").GetComponent<Image>().sprite.name);
@@ -138,7 +139,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnOpenedCrateOffersTheNextUnitForARewardedAd()
+        public void OpeningACrateLeavesAShuttleOfItsIdAndOnlyMiddleIdsOfferTheNextForARewardedAd()
         {
             using var scene = new GameScene();
             var resources = PlayerData.DataResources;
@@ -147,6 +148,8 @@ namespace Game.Tests
 
             scene.Click("Shipyard/Place1");
             Assert.Equal(0, IdAt(1));
+            Assert.Equal("shuttle0", scene.Find("Shipyard/Place1/Item").GetComponentInChildren<SpriteRenderer>().sprite.name);
+            Assert.IsNotType<ShuttleCrate>(scene.Find("Shipyard/Place1").GetComponentInChildren<UnitShuttle>());
             resources.AddNewCrateToTavern(2, 2);
             scene.Click("Shipyard/Place2");
             Assert.Equal(2, IdAt(2));

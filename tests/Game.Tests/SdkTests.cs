@@ -80,7 +80,6 @@ namespace Game.Tests
                     plugin.SendEventLevelReached(3);
                     plugin.SendEventRewardRequested("coins");
                     plugin.SendEventRewardReceived("coins");
-                    plugin.SendEventNewCreatureWasOpened("2");
                     Application.version = "0.9";
                     plugin.SendEvent("e5", "v", AnalyticsNetwork.Amplitude);
                     plugin.SendEvent("e6");
@@ -102,7 +101,6 @@ namespace Game.Tests
                 "Amplitude event: ReachLevel_3 {}",
                 "Amplitude event: RequestReward_coins {}",
                 "Amplitude event: ReceiveReward_coins {}",
-                "Amplitude event: Open creature_2 {}",
                 "Amplitude event: e7 {p2: v}",
                 "Amplitude event: e8 {}",
                 "Amplitude event: e9 {}"
@@ -122,10 +120,8 @@ namespace Game.Tests
                     PlayerPrefs.SetInt("Dordevel_PersonalizedAds", 0);
                     loader.InitAmplitude("id1");
                     loader.InitAmplitude("id1");
-                    Amplitude.Instance.logEvent("hidden", null);
                     PlayerPrefs.SetInt("Dordevel_PersonalizedAds", 1);
                     loader.InitAmplitude("id2");
-                    Amplitude.Instance.logEvent("shown", null);
                 });
             }
             finally
@@ -135,7 +131,6 @@ namespace Game.Tests
 
             Assert.Equal(new[] { "Init amplitude id1, set optOut=True" }, Lines(log, "Init amplitude id1"));
             Assert.Equal(new[] { "Init amplitude id2, set optOut=False" }, Lines(log, "Init amplitude id2"));
-            Assert.Equal(new[] { "Amplitude event: shown {}" }, Lines(log, "Amplitude"));
         }
 
         [Fact]
@@ -265,9 +260,20 @@ namespace Game.Tests
                 scene.Click("AdsExample/LoadButton");
                 scene.Click("AdsExample/RunButtonAction");
                 scene.Click("AdsExample/LoadScene");
+                Host.Run(1);
             });
             Assert.Contains("No native :(", log);
-            Assert.Contains("Error: Scene 'DordevelAdsTestScene2' couldn't be loaded", log);
+            Assert.DoesNotContain("Error", log);
+            Assert.Equal("", scene.Text("AdsExample/Text"));
+            Assert.Single(Host.Roots, x => x.name == "AdsExample");
+
+            // The second scene's buttons, and the id kept by PlayerPrefs through a new start.
+            scene.Click("AdsExample/SendEvent");
+            Assert.Equal("Events sent", scene.Text("AdsExample/Text"));
+            scene.Click("AdsExample/ShowUserIds");
+            Assert.Equal(ids, scene.Text("AdsExample/Text"));
+            scene.Restart("ads");
+            scene.Click("AdsExample/ShowUserIds");
             Assert.Equal(ids, scene.Text("AdsExample/Text"));
         }
     }

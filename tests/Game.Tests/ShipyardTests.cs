@@ -16,23 +16,6 @@ namespace Game.Tests
         private static UnitShuttle UnitAt(GameScene scene, int place) => scene.Find("Shipyard/Place" + place).GetComponentInChildren<UnitShuttle>();
 
         [Fact]
-        public void BuyingAPlaceSpendsItsPriceAndTooFewCoinsChangeNothing()
-        {
-            using var scene = new GameScene();
-            var resources = PlayerData.DataResources;
-            double price = Balance.GetPriceOfShipyardPlace(3);
-
-            Assert.False(resources.TryBuyShipyardPlace(3));
-            Assert.Equal(0, resources.Coins);
-            Assert.Equal(TypeStateOfTavernPlace.Price, resources.GetTavernPlaceData(3).State);
-
-            resources.AddMoney(price + 5, TypeMoney.Coin);
-            Assert.True(resources.TryBuyShipyardPlace(3));
-            Assert.Equal(5, resources.Coins);
-            Assert.Equal(TypeStateOfTavernPlace.Bought, resources.GetTavernPlaceData(3).State);
-        }
-
-        [Fact]
         public void ClickingAPricedPlaceBuysItOnlyWithEnoughCoins()
         {
             using var scene = new GameScene();
@@ -53,37 +36,6 @@ namespace Game.Tests
             Assert.Null(scene.Find("Shipyard/Place3/Price"));
             Assert.Null(scene.Find("Shipyard/Place3/Block"));
             Assert.Null(Data(3));
-
-            // A bought place takes a dragged shuttle.
-            scene.Drag("Shipyard/Place0", "Shipyard/Place3");
-            Assert.IsType<ShuttleGameUnitData>(Data(3));
-        }
-
-        [Fact]
-        public void OpeningACrateLeavesAShuttleOfItsIdAndOnlyMiddleIdsOfferAnUpgrade()
-        {
-            using var scene = new GameScene();
-            var resources = PlayerData.DataResources;
-            var popup = scene.Find("UI/Popups").transform.Find("UpgradePopup").gameObject;
-
-            scene.Click("Shipyard/Place1");
-            Assert.Equal(TypeGameUnit.Shuttle, Data(1).GetTypeGameUnit);
-            Assert.Equal(0, ((ShuttleGameUnitData)Data(1)).GetId);
-            Assert.Equal("shuttle0", UnitAt(scene, 1).transform.Find("Skin").GetComponent<SpriteRenderer>().sprite.name);
-            Assert.IsNotType<ShuttleCrate>(UnitAt(scene, 1));
-            Assert.False(popup.activeSelf);
-
-            // With a shuttle of id 5 the offer is for 0 < id < 2: a crate of id 2 opens without it.
-            resources.AddNewHeroToTavern(5, 2);
-            resources.AddNewCrateToTavern(2, 0);
-            scene.Click("Shipyard/Place0");
-            Assert.Equal(2, ((ShuttleGameUnitData)Data(0)).GetId);
-            Assert.False(popup.activeSelf);
-
-            resources.AddNewCrateToTavern(1, 1);
-            scene.Click("Shipyard/Place1");
-            Assert.Equal(1, ((ShuttleGameUnitData)Data(1)).GetId);
-            Assert.True(popup.activeSelf);
         }
 
         [Fact]

@@ -10,12 +10,12 @@ namespace UI.Elements
     {
         protected override int GetLevel()
         {
-            return PlayerData.DataProgress.GetRocketClassData(id).LevelOfMaxMailValues;
+            return PlayerData.DataProgress.GetRocketClassData(Id).LevelOfMaxMailValues;
         }
 
         protected override double GetPrice(int level)
         {
-            return Balance.GetPriceForUpgradeRocketClass(id, level);
+            return Balance.GetPriceForUpgradeRocketClass(Id, level);
         }
     }
 }

@@ -10,12 +10,12 @@ namespace UI.Elements
     {
         protected override int GetLevel()
         {
-            return PlayerData.DataResources.PlanetsDataWrapper.GetLevelOfBourOnPlanet(id);
+            return PlayerData.DataResources.PlanetsDataWrapper.GetLevelOfBourOnPlanet(Id);
         }
 
         protected override double GetPrice(int level)
         {
-            return Balance.GetPriceForUpgradePlanet(id, level);
+            return Balance.GetPriceForUpgradePlanet(Id, level);
         }
     }
 }

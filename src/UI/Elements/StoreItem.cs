@@ -14,7 +14,7 @@ namespace UI.Elements
         [SerializeField] private BuyButton buyButton;
         [SerializeField] private Text levelText;
 
-        protected int id;
+        protected int Id;
         private Action<int, TypeMoney, double> onBuy;
 
         /// <summary>
@@ -22,7 +22,7 @@ namespace UI.Elements
         /// </summary>
         public void Initialize(int id, bool isLocked, Action<int, TypeMoney, double> onBuy)
         {
-            this.id = id;
+            this.Id = id;
             this.onBuy = onBuy;
             buyButton.gameObject.SetActive(!isLocked);
             buyButton.OnButtonPressed += OnBuyButtonPressed;
@@ -45,7 +45,7 @@ namespace UI.Elements
 
         private void OnBuyButtonPressed(TypeMoney typeMoney, double price)
         {
-            onBuy(id, typeMoney, price);
+            onBuy(Id, typeMoney, price);
             Refresh();
         }
     }

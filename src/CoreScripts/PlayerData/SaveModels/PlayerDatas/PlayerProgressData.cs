@@ -7,11 +7,15 @@ namespace CoreScripts.PlayerData.SaveModels.PlayerDatas
     public class PlayerProgressData
     {
         public Dictionary<TypeImprovement, int> Improvements;
-        /// <summary>The unique id the next new unit gets.</summary>
+        /// <summary>
+        /// The unique id the next new unit gets.
+        /// </summary>
         public int NextUniqIndexCreature;
         public List<CreatureCollectionItem> CreatureCollection;
         public UserPathData UserPath;
-        /// <summary>One record a rocket class, by class id.</summary>
+        /// <summary>
+        /// One record a rocket class, by class id.
+        /// </summary>
         public List<RocketClassData> RocketClasses;
     }
 }

@@ -10,11 +10,15 @@ namespace CoreScripts.PlayerData.SaveModels.PlayerDatas
         public int LevelOfPlayer;
         public ulong NumberOfDeliveries;
         public ulong NumberOfMerges;
-        /// <summary>The first this many shipyard places are bought on load.</summary>
+        /// <summary>
+        /// The first this many shipyard places are bought on load.
+        /// </summary>
         public int OpenedTavernPlaces;
         public int enhancedBoxCount;
         public bool NoAds;
-        /// <summary>The 12 shipyard places.</summary>
+        /// <summary>
+        /// The 12 shipyard places.
+        /// </summary>
         public TavernPlace[] TavernPlaces;
         public List<PlanetData> PlanetDatas;
     }

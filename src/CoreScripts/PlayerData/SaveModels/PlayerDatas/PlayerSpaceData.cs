@@ -4,7 +4,9 @@ namespace CoreScripts.PlayerData.SaveModels.PlayerDatas
 {
     public class PlayerSpaceData
     {
-        /// <summary>The 10 space places; null is a free place.</summary>
+        /// <summary>
+        /// The 10 space places; null is a free place.
+        /// </summary>
         public ShuttleGameUnitData[] Places;
         public int ActualIdLocation;
         public int OpenedSpacePlaces;

@@ -5,7 +5,9 @@ namespace CoreScripts.PlayerData.SaveModels.PlayerDatas.Other
     /// </summary>
     public class RocketClassData
     {
-        /// <summary>Level of the crate size of the class's shuttles.</summary>
+        /// <summary>
+        /// Level of the crate size of the class's shuttles.
+        /// </summary>
         public int LevelOfMaxMailValues;
     }
 }
