@@ -75,13 +75,22 @@ public class SoundController : MonoBehaviour
     }
 
     /// <summary>
-    /// Destroys every child and recreates both pools, so any sound playing is dropped.
-    /// DestroyImmediate lets the editor context menu run outside play mode.
+    /// Destroys every child, and the 3D sources playing under other objects, and recreates both
+    /// pools, so any sound playing is dropped. DestroyImmediate lets the editor context menu run
+    /// outside play mode.
     /// </summary>
     [ContextMenu("Refresh")]
     public void Refresh()
     {
         // clear all
+        if (sources3D != null)
+        {
+            foreach (var item in sources3D)
+            {
+                if (item) DestroyImmediate(item.gameObject);
+            }
+        }
+
         for (int i = transform.childCount - 1; i >= 0; i--)
         {
             DestroyImmediate(transform.GetChild(i).gameObject);
@@ -150,7 +159,9 @@ public class SoundController : MonoBehaviour
         // свободные ячейки не найдены - воспроизводим случайный звук
         var randomSource = sources2D[UnityEngine.Random.Range(0, sources2DCount)];
         randomSource.clip = soundItem.Audio;
+        randomSource.loop = soundItem.IsLoop;
         randomSource.Play();
+        randomSource.volume = volume < 0 ? Tools.MusicAndSoundSettings.SoundVolume : volume;
     }
     #endregion
 
@@ -172,6 +183,13 @@ public class SoundController : MonoBehaviour
         // ищем свободную ячейку для воспроизведения
         for (int i = 0; i < sources3D.Length; i++)
         {
+            // A source destroyed with the object it played in is made again under parent3D.
+            if (!sources3D[i])
+            {
+                sources3D[i] = Instantiate(prefab3DSound, parent3D).AddComponent<Sound3DItem>();
+                sources3D[i].Init();
+            }
+
             if (sources3D[i].IsPlaying) continue;
             sources3D[i].transform.SetParent(newParent);
             sources3D[i].transform.localPosition = localPoint;
@@ -192,14 +210,14 @@ public class SoundController : MonoBehaviour
     {
         set
         {
-            for(int i = 0; i < current.sources2D.Length; ++i)
+            for(int i = 0; i < Current.sources2D.Length; ++i)
             {
                 Current.sources2D[i].volume = value;
             }
 
-            for (int i = 0; i < current.sources3D.Length; ++i)
+            for (int i = 0; i < Current.sources3D.Length; ++i)
             {
-                Current.sources3D[i].Volume = value;
+                if (Current.sources3D[i]) Current.sources3D[i].Volume = value;
             }
         }
     }
@@ -233,7 +251,7 @@ public class SoundController : MonoBehaviour
 
         for (int i = 0; i < current.sources3D.Length; i++)
         {
-            Current.sources3D[i].HardStop();
+            if (Current.sources3D[i]) Current.sources3D[i].HardStop();
         }
     }
 

@@ -21,6 +21,8 @@ namespace Dordevel
                 // DordevelAds object exists in the scene.
                 _dordevelAdsObject = FindObjectOfType<DordevelAds>();
             }
+
+            isInited = _dordevelAdsObject != null;
         }
 
         public override void GetStatus()

@@ -78,10 +78,16 @@ namespace Dordevel
                     }
 
                     isInited = true;
-                    // Both ad types are loaded even when disabled, which then requests an empty or
-                    // null ad unit.
-                    LoadInterstitial();
-                    LoadRewarded();
+                    // Only the enabled ad types are loaded; a disabled one has no ad unit to request.
+                    if (isInterstitialEnabled)
+                    {
+                        LoadInterstitial();
+                    }
+
+                    if (isRewardedEnabled)
+                    {
+                        LoadRewarded();
+                    }
                 };
             }
         }

@@ -55,6 +55,7 @@ namespace Game.Tests
 
             Assert.True(before > data.MaxMailsValue);
             Assert.Equal(data.MaxMailsValue, taken);
+            Assert.Equal("crystals0", Object.FindObjectOfType<SpaceCrate>().transform.Find("Crystals/Sprite").GetComponent<SpriteRenderer>().sprite?.name);
 
             FrameUntil(() => resources.Coins > 0);
             double reward = Balance.GetReward((ulong)data.MaxMailsValue);
@@ -141,7 +142,7 @@ namespace Game.Tests
                 SoundController.Play2D("money", 0.5f);
             Assert.All(sources, x => Assert.True(x.isPlaying && x.clip.name == "money" && x.volume == 0.5f));
             SoundController.Play2D("send_ship");
-            Assert.Single(sources, x => x.isPlaying && x.clip.name == "send_ship");
+            Assert.Single(sources, x => x.isPlaying && x.clip.name == "send_ship" && x.volume == 1);
             Assert.Throws<KeyNotFoundException>(() => SoundController.Play2D("unknown"));
 
             var place = scene.Find("Space/Planet").transform;
@@ -158,6 +159,16 @@ namespace Game.Tests
             Host.Run(0.6f);
             Assert.False(item.IsPlaying);
             Assert.Equal("Parent 3D", item.transform.parent.name);
+            Assert.Empty(place.GetComponentsInChildren<Sound3DItem>());
+
+            // A source destroyed with its object is made again; Refresh takes back those playing elsewhere.
+            var holder = new GameObject("Holder");
+            SoundController.Play3D("money", 5, holder.transform, Vector3.zero);
+            Object.DestroyImmediate(holder);
+            for (int i = 0; i < 5; i++)
+                SoundController.Play3D("money", 5, place, Vector3.zero);
+            Assert.Equal(5, place.GetComponentsInChildren<Sound3DItem>().Length);
+            Object.FindObjectOfType<SoundController>().Refresh();
             Assert.Empty(place.GetComponentsInChildren<Sound3DItem>());
         }
     }

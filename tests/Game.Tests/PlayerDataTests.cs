@@ -23,6 +23,7 @@ namespace Game.Tests
             resources.PlanetsDataWrapper.HireManager(0);
             Host.Run(2);
             double stock = resources.PlanetsDataWrapper.GetResourcesOfPlanet(0);
+            PlayerData.DataSpace.GoToNextLocation();
 
             scene.Restart();
             resources = PlayerData.DataResources;
@@ -40,6 +41,7 @@ namespace Game.Tests
             Assert.True(resources.PlanetsDataWrapper.HasPlanetAManager(0));
             Assert.Equal(stock, resources.PlanetsDataWrapper.GetResourcesOfPlanet(0));
             Assert.Equal(2, PlayerData.DataStatistic.GetNowSession);
+            Assert.Equal("planet1", scene.Find("Space/Planet/Body").GetComponent<SpriteRenderer>().sprite.name);
 
             // The restored flight holds the shipyard's own shuttle, so a click recalls it.
             scene.Click("Shipyard/Place0");

@@ -176,7 +176,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnEmptyAdUnitDisablesOnlyItsTypeAndAFailedLoadRetriesAfter30Seconds()
+        public void AnEmptyAdUnitDisablesOnlyItsTypeWhichIsNeverRequested()
         {
             using var scene = new GameScene("ads");
             Host.Run(0.1f);
@@ -204,14 +204,12 @@ namespace Game.Tests
                 }
             }
 
-            // The SDK starts on the rewarded path, and the disabled interstitial never loads.
-            Assert.Equal(1, Count(Log(() => Host.Run(0.2f)), "interstitial ads failed to load"));
+            // The SDK starts on the rewarded path, and the disabled interstitial is never requested.
+            Assert.Equal(0, Count(Log(() => Host.Run(30.2f)), "interstitial ads failed to load"));
             Assert.False(network.IsInterstitialEnabled());
             Assert.False(network.IsInterstitialReady());
             Assert.True(network.IsRewardedEnabled());
             Assert.True(network.IsRewardedReady());
-            Assert.Equal(0, Count(Log(() => Host.Run(29.5f)), "interstitial ads failed to load"));
-            Assert.Equal(1, Count(Log(() => Host.Run(0.5f)), "interstitial ads failed to load"));
 
             network.ShowRewarded();
             Host.Run(0.1f);

@@ -101,6 +101,12 @@ namespace Game.Tests
             Assert.Equal("shuttle1", UnitAt(scene, 0).transform.Find("Skin").GetComponent<SpriteRenderer>().sprite.name);
             Assert.Equal(1UL, PlayerData.DataStatistic.NumberOfHandMerges);
             Assert.True(PlayerData.DataProgress.CreatureCollection.IsCreatureInCollection(1));
+
+            // A reused unit of an id that has no art shows its level.
+            PlayerData.DataResources.AddNewHeroToTavern(9, 1);
+            PlayerData.DataResources.AddNewHeroToTavern(9, 2);
+            scene.Drag("Shipyard/Place1", "Shipyard/Place2");
+            Assert.Equal("11", scene.Find("Shipyard/Place2/Item/Shuttle(Clone)/Level")?.GetComponent<TextMesh>().text);
         }
     }
 }

@@ -34,8 +34,8 @@ namespace Game.Space
         }
 
         /// <summary>
-        /// Builds dashes only for orbit slots not yet filled, so the call on every physics step
-        /// adds nothing once each orbit has its list. New dashes stay hidden until DrawOrbit places
+        /// Tops up each orbit's list to the region's dash count, so the call on every physics step
+        /// adds nothing once each orbit has enough. New dashes stay hidden until DrawOrbit places
         /// them.
         /// </summary>
         private void InitializeOrbit()
@@ -43,11 +43,12 @@ namespace Game.Space
             int orbitCount = regions[index].GetOrbitsCount();
             if (orbitDashes == null)
                 orbitDashes = new List<List<SpriteRenderer>>();
-            for (int i = orbitDashes.Count; i < orbitCount; i++)
+            for (int i = 0; i < orbitCount; i++)
             {
-                orbitDashes.Add(new List<SpriteRenderer>());
+                if (i == orbitDashes.Count)
+                    orbitDashes.Add(new List<SpriteRenderer>());
                 int dashCount = regions[index].GetOrbitByClass(i).DashCount;
-                for (int j = 0; j < dashCount; j++)
+                for (int j = orbitDashes[i].Count; j < dashCount; j++)
                 {
                     orbitDashes[i].Add(Instantiate(orbitDashPrefab, Vector3.zero, Quaternion.identity, transform));
                     orbitDashes[i][j].gameObject.SetActive(false);
@@ -114,17 +115,19 @@ namespace Game.Space
         public void SetRegionIndex(int i)
         {
             // Region i shows planets 0 to i, so the planets array needs at least as many entries
-            // as there are regions. An index past the last region is ignored.
+            // as there are regions. An index past the last region is ignored. Dashes of the last
+            // region are hidden; DrawOrbit shows those of the new one.
             if (i < regions.Length)
             {
                 index = i;
+                orbitDashes?.ForEach(dashes => dashes.ForEach(dash => dash.gameObject.SetActive(false)));
                 for (int j = 0; j < index + 1; j++)
                 {
                     planets[j].Init(guiController);
                     planets[j].gameObject.SetActive(true);
                     planets[j].transform.position = regions[index].GetPlanetPosition(j);
                     planets[j].transform.localScale = regions[index].GetPlanetSize(j);
-                    planets[j].Refresh(j);
+                    planets[j].Refresh(j == 0 ? PlayerData.PlayerData.DataSpace.GetIdActualLocation : j);
                 }
                 DrawOrbit();
             }

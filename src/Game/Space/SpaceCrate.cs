@@ -29,17 +29,23 @@ namespace Game.Space
 
         private void Start()
         {
-            // Subscribed for the crate's lifetime so the crystal art follows the current location
-            // even while the crate is pooled and inactive.
+            // Subscribed for the crate's lifetime, until OnDestroy, so the crystal art follows the
+            // current location even while the crate is pooled and inactive.
             PlayerData.DataSpace.LocationChangedEvent += UpdateCrystals;
             UpdateCrystals();
+        }
+
+        private void OnDestroy()
+        {
+            PlayerData.DataSpace.LocationChangedEvent -= UpdateCrystals;
         }
 
         public void UpdateCrystals()
         {
             int index = PlayerData.DataSpace.GetIdActualLocation;
             var resources = planetsInfo.GetUnitResource(index);
-            var crystalsRenderer = crystalls.GetComponentInChildren<SpriteRenderer>();
+            // Inactive ones included: the crystals object is hidden while the crate is empty.
+            var crystalsRenderer = crystalls.GetComponentInChildren<SpriteRenderer>(true);
             // Only the first SpriteRenderer under the crystals object is swapped; if there is
             // none, the art is left unchanged.
             if (crystalsRenderer)

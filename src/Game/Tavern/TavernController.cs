@@ -114,7 +114,8 @@ namespace Game.Tavern
 
         /// <summary>
         /// Every free or busy shuttle whose id is below the Autopilot improvement level is switched
-        /// to autopilot; only free ones are added to space first.
+        /// to autopilot; only free ones are added to space first, and one that space refuses stays
+        /// free.
         /// </summary>
         public void RefreshAutopilot()
         {
@@ -127,8 +128,9 @@ namespace Game.Tavern
                     if ((item.UnitData as ShuttleGameUnitData).GetId < levelOfAutopilotImprovement)
                     {
                         var unitShuttle = tavernCells[i].GetActualUnit as UnitShuttle;
-                        if (item.UnitData.BusyState == TypeGameUnitStates.Free)
-                            spaceController.TryAddShuttle(unitShuttle.GetGameUnitData as ShuttleGameUnitData);
+                        if (item.UnitData.BusyState == TypeGameUnitStates.Free &&
+                            !spaceController.TryAddShuttle(unitShuttle.GetGameUnitData as ShuttleGameUnitData))
+                            continue;
                         item.UnitData.BusyState = TypeGameUnitStates.Autopilot;
                         unitShuttle.SetTavernState();
                     }

@@ -35,10 +35,10 @@ namespace Game.Units
             if (ShuttleData == null) return;
             skin.sprite = dataBaseOfUnits.GetUnit(ShuttleData.GetId);
             
-            // The level caption stays hidden whenever the database has this id; it shows the
-            // one-based number otherwise, e.g. id 4 displays "5".
-            if (dataBaseOfUnits.IsUnitExistInDataBase(ShuttleData.GetId)) level.gameObject.SetActive(false);
-            else level.text = $"{ShuttleData.GetId + 1}";
+            // The level caption is hidden whenever the database has this id; it shows the
+            // one-based number otherwise, e.g. id 4 displays "5", also on a reused unit.
+            level.gameObject.SetActive(!dataBaseOfUnits.IsUnitExistInDataBase(ShuttleData.GetId));
+            level.text = $"{ShuttleData.GetId + 1}";
 
             fillMap = new MaterialPropertyBlock();
         }

@@ -290,9 +290,9 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
             {
                 case TypeMoney.Coin:
                     sCoins = sCoins + count;
-                    // Abs turns a negative coin total into a positive one, so adding a negative
-                    // count cannot leave coins below zero.
-                    sCoins = Math.Abs(sCoins);
+                    // A negative total is clamped to zero, so adding a negative count cannot leave
+                    // coins below zero.
+                    sCoins = Math.Max(sCoins, 0);
                     break;
                 case TypeMoney.Diamond:
                     sDiamond = sDiamond + count;

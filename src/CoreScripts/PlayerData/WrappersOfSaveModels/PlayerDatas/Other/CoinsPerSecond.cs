@@ -78,6 +78,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Other
         public void Dispose()
         {
             CoinsPerSecondChangedEvent = null;
+            CounterOfSecond.SecondChangedEvent -= OnSecondChanged;
         }
 
         public void Init()
@@ -94,10 +95,12 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Other
             {
                 CoinsPerSecondChangedEvent?.Invoke();
             };
-            CounterOfSecond.SecondChangedEvent += (ulong value) =>
-            {
-                CoinsPerSecondChangedEvent?.Invoke();
-            };
+            CounterOfSecond.SecondChangedEvent += OnSecondChanged;
+        }
+
+        private void OnSecondChanged(ulong value)
+        {
+            CoinsPerSecondChangedEvent?.Invoke();
         }
     }
 
