@@ -98,16 +98,16 @@ public class PlanetUpgradePopup : ScaleGrowingPopup
 		base.Close();
 	}
 
-	void OnDrillUpgradeBuy(TypeMoney typeMoney, double d)
+	void OnDrillUpgradeBuy(TypeMoney typeMoney, double price)
 	{
 
 		// Uses the target from the last refresh, matching the price the button charged.
-		int currentLevel  = nextLevel;
-		bool success      = PlayerData.DataResources.RemoveMoney(d, typeMoney);
+		int targetLevel   = nextLevel;
+		bool success      = PlayerData.DataResources.RemoveMoney(price, typeMoney);
 
 		if (success)
 		{
-			PlayerData.DataResources.PlanetsDataWrapper.AddNewLevelOfBourOnPlanet(idPlanet, currentLevel);
+			PlayerData.DataResources.PlanetsDataWrapper.AddNewLevelOfBourOnPlanet(idPlanet, targetLevel);
 		}
 		
 		// Refreshing also recomputes the target level from the new drill level.
@@ -115,9 +115,9 @@ public class PlanetUpgradePopup : ScaleGrowingPopup
 
 	}
 
-	void OnManagerBuy(TypeMoney typeMoney, double d)
+	void OnManagerBuy(TypeMoney typeMoney, double price)
 	{
-		bool success     = PlayerData.DataResources.RemoveMoney(d, typeMoney);
+		bool success     = PlayerData.DataResources.RemoveMoney(price, typeMoney);
 		if (success)
 		{
 			PlayerData.DataResources.PlanetsDataWrapper.HireManager(idPlanet);

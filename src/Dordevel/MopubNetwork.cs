@@ -27,11 +27,11 @@ namespace Dordevel
         private bool isRewardedLoading;
 
         // 0 - non shown, 1 - shown interstitial, 2 - shown rewarded 
-        private int lastTimeAdShown;
+        private int lastShownAd;
 
         private bool isInited;
 
-        private void Init(string adUnityToInit)
+        private void Init(string adUnitToInit)
         {
             // isInited only becomes true in the SDK callback, so a second call made before that
             // callback arrives initialises again and adds another handler.
@@ -39,7 +39,7 @@ namespace Dordevel
             {
                 var config = new MoPubBase.SdkConfiguration
                 {
-                    AdUnitId = adUnityToInit,
+                    AdUnitId = adUnitToInit,
                     MediatedNetworks = new MoPubBase.MediatedNetwork[]
                     {
                         new MoPubBase.SupportedNetwork.AdMob(),
@@ -197,7 +197,7 @@ namespace Dordevel
             Debug.Log(GetType().Name + " interstitial show...");
             // The loaded flag is not cleared on show; it stays true until the dismiss handler
             // starts a new load.
-            lastTimeAdShown = 1;
+            lastShownAd = 1;
             MoPubAndroid.ShowInterstitialAd(interstitialAdUnit);
         }
 
@@ -321,7 +321,7 @@ namespace Dordevel
         public void ShowRewarded()
         {
             Debug.Log(GetType().Name + " rewarded show...");
-            lastTimeAdShown = 2;
+            lastShownAd = 2;
             MoPubAndroid.ShowRewardedVideo(rewardedAdUnit);
         }
 
@@ -337,17 +337,17 @@ namespace Dordevel
         /// </summary>
         public void OnApplicationFocus()
         {
-            Debug.Log("OnApplicationFocus " + lastTimeAdShown);
-            if (lastTimeAdShown == 2)
+            Debug.Log("OnApplicationFocus " + lastShownAd);
+            if (lastShownAd == 2)
             {
                 DordevelLocator.getPlugin().ExecuteWithDelay(.5f, LoadRewarded);
             }
-            else if (lastTimeAdShown == 1)
+            else if (lastShownAd == 1)
             {
                 DordevelLocator.getPlugin().ExecuteWithDelay(.5f, LoadInterstitial);
             }
 
-            lastTimeAdShown = 0;
+            lastShownAd = 0;
         }
     }
 }

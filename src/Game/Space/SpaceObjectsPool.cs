@@ -23,10 +23,10 @@ namespace Game.Space
                     return cratePool[i];
             }
 
-            return CreateShuttle();
+            return CreateCrate();
         }
 
-        private SpaceCrate CreateShuttle()
+        private SpaceCrate CreateCrate()
         {
             SpaceCrate crate = Instantiate(cratePrefab, Vector3.zero, Quaternion.identity, transform);
             cratePool.Add(crate);

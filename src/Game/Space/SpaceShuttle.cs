@@ -126,8 +126,8 @@ namespace Game.Space
                 diff.z = 0;
                 // Heading is measured in the XY plane from up, so the sprite is assumed to point
                 // up at zero rotation.
-                float angel = Vector3.SignedAngle(Vector3.up, diff, Vector3.forward);
-                transform.localRotation = Quaternion.Euler(0, 0, angel);
+                float angle = Vector3.SignedAngle(Vector3.up, diff, Vector3.forward);
+                transform.localRotation = Quaternion.Euler(0, 0, angle);
 
                 // A full lap is checked first; it resets doneHalf so the half-lap stop of the next
                 // lap can fire again.

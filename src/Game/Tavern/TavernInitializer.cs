@@ -33,19 +33,19 @@ namespace Game.Tavern
             Vector2 startPoint = camera.ViewportToWorldPoint(new Vector3(0.01f, 0.16f, 0));
             Vector2 endPoint = camera.ViewportToWorldPoint(new Vector3(0.99f, 0.46f, 0));
             Bounds bounds = new Bounds((endPoint + startPoint) / 2, endPoint - startPoint);
-            Vector2Int countRAnndColumn = new Vector2Int(4, 3);
-            Vector2 sizeCell = new Vector2(bounds.size.x / countRAnndColumn.x, bounds.size.y / countRAnndColumn.y);
+            Vector2Int countColumnAndRow = new Vector2Int(4, 3);
+            Vector2 sizeCell = new Vector2(bounds.size.x / countColumnAndRow.x, bounds.size.y / countColumnAndRow.y);
 
             float posX = bounds.min.x + sizeCell.x / 2;
             // Filling starts at the top-left cell centre and moves right, then down one row.
             float posY = bounds.max.y - sizeCell.y / 2;
             Debug.Log($"SizeCell: {sizeCell}");
             
-            for (int row = 0; row < countRAnndColumn.y; row++)
+            for (int row = 0; row < countColumnAndRow.y; row++)
             {
-                for (int column = 0; column < countRAnndColumn.x; column++)
+                for (int column = 0; column < countColumnAndRow.x; column++)
                 {
-                    int index = row * 4 + column;
+                    int index = row * countColumnAndRow.x + column;
                     
                     tavernCells[index].Init(index);
                     tavernCells[index].SetVisualData(new Vector2(posX, posY), sizeCell);

@@ -27,12 +27,12 @@ namespace Game.Units
 
         public void FallDown()
         {
-            float z = 3;
+            float y = 3;
 
             // Lifts the skin by 80 and drops it to Y = 3 over a second after a random delay of up
             // to one second, so crates landing together are staggered.
             skin.transform.localPosition += Vector3.up * 80;
-            skin.transform.DOLocalMoveY(z, 1).SetDelay(Random.Range(0f, 1f)).SetEase(Ease.InQuad);
+            skin.transform.DOLocalMoveY(y, 1).SetDelay(Random.Range(0f, 1f)).SetEase(Ease.InQuad);
         }
     }
 }

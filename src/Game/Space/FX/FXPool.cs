@@ -26,9 +26,9 @@ namespace Game.Space.FX
 
         private TextEffect CreateMoneyFX()
         {
-            TextEffect crate = Instantiate(moneyEffectPrefab, Vector3.zero, Quaternion.identity, fxContainer);
-            moneyFXPool.Add(crate);
-            return crate;
+            TextEffect effect = Instantiate(moneyEffectPrefab, Vector3.zero, Quaternion.identity, fxContainer);
+            moneyFXPool.Add(effect);
+            return effect;
         }
 
         public TextEffect GetMoneyFX()

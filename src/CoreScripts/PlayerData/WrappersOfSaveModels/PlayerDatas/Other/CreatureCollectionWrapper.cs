@@ -54,12 +54,12 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Other
 
         public void SetLevelOfShipUgrade(int idCreature, int level)
         {
-            var getShipUpgrade = GetCreatureCollectionItem(idCreature);
+            var shipUpgrade = GetCreatureCollectionItem(idCreature);
             // idCreature must already be in the collection. Only a rise adds to the counter: going
             // from 2 to 5 adds 3, while lowering the level adds 0.
-            var result = level - getShipUpgrade.UpgradeLevel;
+            var result = level - shipUpgrade.UpgradeLevel;
             result = Mathf.Max(result, 0) + PlayerData.DataProgress.UsersPathData.NumberOfBoughtShipUpgrades;
-            getShipUpgrade.UpgradeLevel = level;
+            shipUpgrade.UpgradeLevel = level;
             PlayerData.DataProgress.UsersPathData.NumberOfBoughtShipUpgrades = result;
 
             UpgradeWasBoughtEvent?.Invoke();
