@@ -36,6 +36,6 @@ public class PlayerLevelUpPopup : ScaleGrowingPopup
     {
         base.OnOpenWindowComplete();
         // The sound plays after the open animation completes, not when opening starts.
-        SoundController.Play2D((string)levelUpSound);
+        SoundController.Play2D(levelUpSound);
     }
 }

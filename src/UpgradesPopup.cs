@@ -57,7 +57,6 @@ public class UpgradesPopup : ScaleGrowingPopup
         
         
         #region Class upgrades initialization
-        var unlocketClassesCount = PlayerData.DataProgress.CreatureCollection.GetCountOpenedClasses;
 
         var storeItemRocketsClass = Instantiate(rocketsStoreItemPrefab,
                                                 Vector3.zero, 

@@ -64,8 +64,6 @@ namespace Game.Space
         private void DrawOrbit()
         {
             InitializeOrbit();
-            Vector3 secondDashPos = OrbitalFunction(0, 0);
-            secondDashPos.z = 0;
 
             stopSign.localPosition = regions[index].GetOrbitByClass(0).EndPoint.localPosition;
             stopSign.localScale = regions[index].GetOrbitByClass(0).EndPoint.localScale;
@@ -152,7 +150,7 @@ namespace Game.Space
                 // Shift is in degrees and moves both the radius and the direction. Phase, added in
                 // radians below, moves only the radius, which turns the ellipse against t.
                 t = t + orbit.Shift;
-                float value = (t) * Mathf.PI / 180f + orbit.Phase;
+                float value = t * Mathf.PI / 180f + orbit.Phase;
                 float px = orbit.MinR * orbit.MinR * Mathf.Cos(value) * Mathf.Cos(value);
                 float py = orbit.MaxR * orbit.MaxR * Mathf.Sin(value) * Mathf.Sin(value);
                 // Polar form of an ellipse: the radius is MaxR where value is 0 and MinR a quarter

@@ -73,7 +73,6 @@ namespace Game.Space
             this.t = 30;
             transform.localPosition = orbitalFuncion(info.ShuttleClass, t);
             gameObject.SetActive(true);
-            var planetId = PlayerData.DataSpace.GetIdActualLocation;
             info.CurrentProgress = 0;
         }
 

@@ -54,7 +54,7 @@ namespace Game.Tavern
                 foreach (var cell in tavernCells)
                 {
                     if(cell.GetActualUnit == null) continue;
-                    if(((cell.GetActualUnit.GetGameUnitData as ShuttleGameUnitData) == data))
+                    if((cell.GetActualUnit.GetGameUnitData as ShuttleGameUnitData) == data)
                                 (cell.GetActualUnit as UnitShuttle).SetTavernState();
                 }
             };
@@ -148,7 +148,7 @@ namespace Game.Tavern
             {
                 case TypeGameUnit.Box:
                     ShuttleGameUnitData shuttleGameUnitData =
-                        ((sourceCell.GetActualUnit as UnitShuttle).GetGameUnitData as ShuttleGameUnitData);
+                        sourceCell.GetActualUnit.GetGameUnitData as ShuttleGameUnitData;
                     // The check is done before the place is cleared, which would replace the data
                     // it reads.
                     bool isUpgradable = 0 < shuttleGameUnitData.GetId && shuttleGameUnitData.GetId < PlayerData.DataResources.GetSpawnBoxMaxId() - 1;
@@ -193,7 +193,6 @@ namespace Game.Tavern
                     break;
                 case TypeGameUnit.Shuttle:
                     var shuttle = sourceCell.GetActualUnit as UnitShuttle;
-                    var data = sourceCell.GetActualUnit.GetGameUnitData as ShuttleGameUnitData;
                     TavernCell targetCell = FindTavernCellByPoint(pointOfEndDrag);
                     
                     if (targetCell != null)
@@ -241,7 +240,7 @@ namespace Game.Tavern
         public TavernCell GetFirstNotEmptyCell()
         {
             Refresh();
-            return tavernCells.FirstOrDefault((x => !x.IsEmpty));
+            return tavernCells.FirstOrDefault(x => !x.IsEmpty);
         }
 
         public TavernCell GetSecondNotEmptyCell()

@@ -162,11 +162,9 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
 
         public void AddNewHeroToTavern(int levelHero, int index = -1, ulong xp = 1, bool upgradable = false)
         {
-            TavernPlace place = null;
-            
             // An index from 0 to 11 picks that slot even if it is occupied or not yet bought, and
             // overwrites its unit; any other index falls back to the first free bought slot.
-            place = index >= 0 && index < 12 ? playerResourcesData.TavernPlaces[index] : GetFreeTaverPlace();
+            TavernPlace place = index >= 0 && index < 12 ? playerResourcesData.TavernPlaces[index] : GetFreeTaverPlace();
 
             if (place == null)
             {
@@ -185,9 +183,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
 
         public bool AddNewCrateToTavern(int levelHero, int index = -1, ulong xp = 1)
         {
-            TavernPlace place = null;
-
-            place = index >= 0 && index < 12 ? playerResourcesData.TavernPlaces[index] : GetFreeTaverPlace();
+            TavernPlace place = index >= 0 && index < 12 ? playerResourcesData.TavernPlaces[index] : GetFreeTaverPlace();
 
             if (place == null)
             {
