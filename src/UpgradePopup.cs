@@ -4,6 +4,7 @@ using UI.Popups.Core.AnimatedPopups;
 using CoreScripts;
 using CoreScripts.BaseScripts;
 using CoreScripts.PlayerData;
+using CoreScripts.PlayerData.SaveModels.GameItems;
 using CoreScripts.PlayerData.SaveModels.PlayerDatas.Other;
 using CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Other;
 using Game;
@@ -34,7 +35,7 @@ public class UpgradePopup : ScaleGrowingPopup
 	    this.tavern = tavern;
         var tavernPlaceData = PlayerData.DataResources.GetTavernPlaceData(cellIndex);
         if (tavernPlaceData == null) return;
-        var creatureData = tavernPlaceData.UnitData as CoreScripts.PlayerData.SaveModels.GameItems.CreatureGameUnitData;
+        var creatureData = tavernPlaceData.UnitData as CreatureGameUnitData;
         if(creatureData == null) return;
         leftUnitView.sprite = units.GetUnit(creatureData.GetId);
         rightUnitView.sprite = units.GetUnit(creatureData.GetId + 1);
@@ -51,7 +52,7 @@ public class UpgradePopup : ScaleGrowingPopup
 	    // finishes.
 	    var tavernPlaceData = PlayerData.DataResources.GetTavernPlaceData(cellIndex);
 	    if (tavernPlaceData == null) return;
-	    var creatureData = tavernPlaceData.UnitData as CoreScripts.PlayerData.SaveModels.GameItems.CreatureGameUnitData;
+	    var creatureData = tavernPlaceData.UnitData as CreatureGameUnitData;
 	    if(creatureData == null) return;
         var nextId = creatureData.GetId + 1;
         // The cell is cleared before the new hero is placed at the same index.

@@ -1,4 +1,3 @@
-using Dordevel;
 using UnityEngine;
 
 namespace Dordevel

@@ -1,7 +1,6 @@
 using System;
 using Dordevel.IDChecker;
 using UnityEngine;
-using Dordevel;
 
 namespace Dordevel
 {

@@ -1,5 +1,3 @@
-using Dordevel;
-
 namespace Dordevel
 {
     /// <summary>

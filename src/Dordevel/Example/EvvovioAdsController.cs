@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Dordevel;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
+using CoreScripts.PlayerData;
 using Game.Planets;
 using UI.Popups.Controllers;
 using UnityEngine;
 using UnityEngine.UI;
-using PlayerData = CoreScripts.PlayerData;
 
 namespace Game.Space
 {
@@ -24,12 +24,12 @@ namespace Game.Space
         {
             // Planet 0 always shows the current location, and the handler below keeps it in step
             // when the location changes.
-            planets[0].IdPlanet = PlayerData.PlayerData.DataSpace.GetIdActualLocation;
+            planets[0].IdPlanet = PlayerData.DataSpace.GetIdActualLocation;
             SetRegionIndex(0);
-            PlayerData.PlayerData.DataSpace.LocationChangedEvent += () =>
+            PlayerData.DataSpace.LocationChangedEvent += () =>
             {
-                planets[0].IdPlanet = PlayerData.PlayerData.DataSpace.GetIdActualLocation;
-                planets[0].Refresh(PlayerData.PlayerData.DataSpace.GetIdActualLocation);
+                planets[0].IdPlanet = PlayerData.DataSpace.GetIdActualLocation;
+                planets[0].Refresh(PlayerData.DataSpace.GetIdActualLocation);
             };
         }
 
@@ -125,7 +125,7 @@ namespace Game.Space
                     planets[j].gameObject.SetActive(true);
                     planets[j].transform.position = regions[index].GetPlanetPosition(j);
                     planets[j].transform.localScale = regions[index].GetPlanetSize(j);
-                    planets[j].Refresh(j == 0 ? PlayerData.PlayerData.DataSpace.GetIdActualLocation : j);
+                    planets[j].Refresh(j == 0 ? PlayerData.DataSpace.GetIdActualLocation : j);
                 }
                 DrawOrbit();
             }

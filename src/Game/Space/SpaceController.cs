@@ -3,11 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using CoreScripts;
 using CoreScripts.BaseScripts;
+using CoreScripts.PlayerData;
+using CoreScripts.PlayerData.SaveModels.GameItems;
 using Game.Enums;
 using Game.Space.FX;
 using Game.Tavern;
 using UnityEngine;
-using PlayerData = CoreScripts.PlayerData;
 
 namespace Game.Space
 {
@@ -26,9 +27,9 @@ namespace Game.Space
 
         private List<SpaceShuttle> shuttlePool = new List<SpaceShuttle>();
         
-        private Func<CoreScripts.PlayerData.SaveModels.GameItems.GameUnitData , TavernCell> getTavernCellWithShuttleData;
+        private Func<GameUnitData, TavernCell> getTavernCellWithShuttleData;
 
-        public void Init(Func<CoreScripts.PlayerData.SaveModels.GameItems.GameUnitData, TavernCell> getTavernCellWithShuttleDataFunc)
+        public void Init(Func<GameUnitData, TavernCell> getTavernCellWithShuttleDataFunc)
         {
             getTavernCellWithShuttleData = getTavernCellWithShuttleDataFunc;
             regionController.Initialize();
@@ -37,7 +38,7 @@ namespace Game.Space
             // TryAddShuttle, this path sets no BusyState and plays no sound.
             for (int i = 0; i < 10; i++)
             {
-                var shuttleData = PlayerData.PlayerData.DataSpace.GetShuttleUnitDataFromPartyPlace(i);
+                var shuttleData = PlayerData.DataSpace.GetShuttleUnitDataFromPartyPlace(i);
                 if (shuttleData != null)
                 {
                     AddShuttle(shuttleData);
@@ -45,16 +46,16 @@ namespace Game.Space
             }
         }
 
-        public bool TryAddShuttle(CoreScripts.PlayerData.SaveModels.GameItems.ShuttleGameUnitData shuttleData)
+        public bool TryAddShuttle(ShuttleGameUnitData shuttleData)
         {
             // A full space is reported to the player data, and the shuttle is left untouched.
-            if (!PlayerData.PlayerData.DataSpace.IsThereAFreePlaceInTheSpace)
+            if (!PlayerData.DataSpace.IsThereAFreePlaceInTheSpace)
             {
-                PlayerData.PlayerData.DataSpace.FailToAddShuttle();
+                PlayerData.DataSpace.FailToAddShuttle();
                 return false;
             }
 
-            var levelOfAutopilot = PlayerData.PlayerData.DataProgress.GetLevelOfImprovement(TypeImprovement.Autopilot);
+            var levelOfAutopilot = PlayerData.DataProgress.GetLevelOfImprovement(TypeImprovement.Autopilot);
 
             // Shuttles with an id below the autopilot level fly on autopilot. At level 3, ids 0, 1
             // and 2 do.
@@ -67,7 +68,7 @@ namespace Game.Space
                 shuttleData.BusyState = TypeGameUnitStates.Working;
             }
 
-            PlayerData.PlayerData.DataSpace.AddShuttleToSpace(shuttleData);
+            PlayerData.DataSpace.AddShuttleToSpace(shuttleData);
 
             AddShuttle(shuttleData);
             SoundController.Play2D(sendShipSound);
@@ -75,7 +76,7 @@ namespace Game.Space
             return true;
         }
 
-        private void AddShuttle(CoreScripts.PlayerData.SaveModels.GameItems.ShuttleGameUnitData info)
+        private void AddShuttle(ShuttleGameUnitData info)
         {
             SpaceShuttle shuttle = GetShuttle();
             // A reused shuttle may still hold a crate from its last flight, so stop it before
@@ -92,7 +93,7 @@ namespace Game.Space
             shuttle.Launch(info, regionController.OrbitalFunction);
         }
 
-        public void RemoveShuttle(CoreScripts.PlayerData.SaveModels.GameItems.ShuttleGameUnitData shuttleData)
+        public void RemoveShuttle(ShuttleGameUnitData shuttleData)
         {
             SpaceShuttle shuttleForRemove = null;
             for (int i = 0; i < shuttlePool.Count; i++)
@@ -116,7 +117,7 @@ namespace Game.Space
 
             shuttleData.BusyState = TypeGameUnitStates.Free;
 
-            PlayerData.PlayerData.DataSpace.RemoveShuttleFromSpace(shuttleData);
+            PlayerData.DataSpace.RemoveShuttleFromSpace(shuttleData);
             SoundController.Play2D(returnShipSound);
         }
 
@@ -163,8 +164,8 @@ namespace Game.Space
                 string rewardString = reward.ToPostfixNotation();
 
                 fXPool.GetMoneyFX().Show(regionController.GetEarthPosition(), rewardString);
-                PlayerData.PlayerData.DataResources.AddMoney(reward, TypeMoney.Coin, true);
-                PlayerData.PlayerData.DataResources.AddDeliveries((ulong)data.MailsValue);
+                PlayerData.DataResources.AddMoney(reward, TypeMoney.Coin, true);
+                PlayerData.DataResources.AddDeliveries((ulong)data.MailsValue);
 
                 SoundController.Play2D(addMoneySound, Tools.MusicAndSoundSettings.SoundVolume * 0.5f);
 
@@ -204,7 +205,7 @@ namespace Game.Space
             }
         }
         
-        public static event System.Action FullCycleCompliteEvent;
+        public static event Action FullCycleCompliteEvent;
 
         /// <summary>
         /// Load crystalls to shuttle from planet
@@ -213,8 +214,8 @@ namespace Game.Space
         private void GiveCrystallsToGrab(SpaceShuttle shuttle)
         {
             var shuttleData = shuttle.GetShuttleData();
-            var actualLocation = PlayerData.PlayerData.DataSpace.GetIdActualLocation;
-            var planetResources = PlayerData.PlayerData.DataResources.PlanetsDataWrapper.GetResourcesOfPlanet(actualLocation);
+            var actualLocation = PlayerData.DataSpace.GetIdActualLocation;
+            var planetResources = PlayerData.DataResources.PlanetsDataWrapper.GetResourcesOfPlanet(actualLocation);
 
             // At most one shuttle's capacity is loaded, and the load time is that share of a full
             // load.
@@ -227,7 +228,7 @@ namespace Game.Space
 
             // The amount actually removed replaces the estimate. If nothing was taken, the shuttle
             // is released at once and no fill plays.
-            planetResources = PlayerData.PlayerData.DataResources.PlanetsDataWrapper.RemoveResourcesFromPlanet(actualLocation, shuttleData.MaxMailsValue, time);
+            planetResources = PlayerData.DataResources.PlanetsDataWrapper.RemoveResourcesFromPlanet(actualLocation, shuttleData.MaxMailsValue, time);
 
             if (planetResources <= 0)
             {

@@ -1,12 +1,7 @@
 using System;
 using CoreScripts;
-using CoreScripts.PlayerData;
 using CoreScripts.PlayerData.SaveModels.GameItems;
 using UnityEngine;
-using Quaternion = UnityEngine.Quaternion;
-using Random = UnityEngine.Random;
-using Vector2 = UnityEngine.Vector2;
-using Vector3 = UnityEngine.Vector3;
 
 namespace Game.Space
 {

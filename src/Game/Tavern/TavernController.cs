@@ -59,7 +59,7 @@ namespace Game.Tavern
                 }
             };
             
-            CoreScripts.PlayerData.PlayerData.DataProgress.ImprovementIsBoughtEvent += improvement =>
+            PlayerData.DataProgress.ImprovementIsBoughtEvent += improvement =>
             {
                 if(improvement == TypeImprovement.Autopilot)
                     RefreshAutopilot();

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Quaternion = UnityEngine.Quaternion;
-using Vector3 = UnityEngine.Vector3;
 
 namespace Game.Space.FX
 {

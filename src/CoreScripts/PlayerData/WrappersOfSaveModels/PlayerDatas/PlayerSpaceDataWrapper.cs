@@ -33,7 +33,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
             this.spaceData = spaceData;
             SynchronizeReferences(playerResourcesData);
 
-            LocationChangedEvent += AnaliticsScripts.Analitics.LocationWasOpened;
+            LocationChangedEvent += Analitics.LocationWasOpened;
         }
 
         /// <summary>
