@@ -72,12 +72,9 @@ public class PlanetUpgradePopup : ScaleGrowingPopup
 		PlanetValues planetBalance = RemoteBalance.Values.PlanetBalnce[idPlanet];
 		var currentLevel       = PlayerData.DataResources.PlanetsDataWrapper.GetLevelOfBourOnPlanet(idPlanet);
 		// значение при покупки
-		// 1 этап
 		nextLevel           = GetNextLevel(currentLevel);
-		// 2 этап 
 		var currentRevenue  = planetBalance.MailRate * Math.Pow(planetBalance.MailUpgradeValue, currentLevel);
 		var nextRevenue     = planetBalance.MailRate * Math.Pow(planetBalance.MailUpgradeValue, nextLevel);
-		// 3 этап
 		var currentPrice    = GetPrice(currentLevel, nextLevel);
 		
 		// ---------- Заполнение данных
